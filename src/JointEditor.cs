@@ -13,7 +13,6 @@ using System.Windows.Media;
 using ABBInternal.GUISupport;
 using System.Windows.Media.Media3D;
 using ABB.Robotics.RobotStudio.Environment;
-using ABB.Robotics.RobotStudio.Project;
 using Controls = System.Windows.Controls;
 using System.Linq;
 using Media = System.Windows.Media;
@@ -701,7 +700,7 @@ namespace MechanismModeler {
             _oldSliderValue = 0;
             // This opens the undo step that the end-drag handler cancels; all component moves made
             // during the drag belong to it.
-            UndoContext.BeginUndoStep(GetType().ToString());
+            Project.UndoContext.BeginUndoStep(GetType().ToString());
         }
 
         void sliderExJogJoint_ValueChanged(object sender, EventArgs e)
@@ -748,8 +747,8 @@ namespace MechanismModeler {
             // The jog moves the child link's components only as a preview, so on release the step
             // is cancelled by undo, which puts the components back where they were before the
             // drag.
-            UndoContext.CancelUndoStep(CancelUndoStepType.Undo);
-            UndoContext.EndUndoStep();
+            Project.UndoContext.CancelUndoStep(CancelUndoStepType.Undo);
+            Project.UndoContext.EndUndoStep();
         }
 
         void textBoxJointName_TextChanged(object sender, EventArgs e)
