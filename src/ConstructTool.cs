@@ -96,8 +96,8 @@ namespace MechanismModeler
         {
                 
             Selection.SelectedObjects.Clear();
-            // All station changes are grouped in one undo step. On an exception it is rewound, and
-            // the finally block ends it in every case.
+            // All station changes are grouped in one undo step. On an exception it is rewound and
+            // false is returned, and the finally block ends it in every case.
             Project.UndoContext.BeginUndoStep(MechanismModelerResource.UNDO_CREATE_TOOL);
             try
             {
@@ -212,6 +212,7 @@ namespace MechanismModeler
             catch (Exception)
             {
                 Project.UndoContext.CancelUndoStep(CancelUndoStepType.Rewind);
+                return false;
             }
             finally
             {

@@ -94,7 +94,7 @@ namespace MechanismModeler
     private void CompileFrames(MechanismModel mechanismModel, MechanismBuilder mechanismBuilder)
     {
       List<Flange> compiledFlanges = new List<Flange>(_frameNodeMain.Nodes.Count);
-      bool IsRobot = mechanismModel.MechanismType == MechanismType.Robot;
+      bool isTool = mechanismModel.MechanismType == MechanismType.Tool;
       foreach (FrameNode frameNode in _frameNodeMain.Nodes)
       {
         Flange flange = new Flange(frameNode);
@@ -105,10 +105,10 @@ namespace MechanismModeler
         {
           mechanismBuilder.KinematicBaseFrame = flange.Transform;
         }
-        else if (IsRobot)
+        else if (isTool)
         {
           mechanismBuilder.AddToolData(flange.Name, flange.Link, flange.Transform);
-          // Load data is set once per robot tool frame, so with several tool frames each call
+          // Load data is set once per tool frame, so with several tool frames each call
           // overwrites the previous values.
           mechanismBuilder.SetLoadData(frameNode.Mass, frameNode.CenterOfGravity, frameNode.AxesOfMoment, frameNode.Inertia);
         }

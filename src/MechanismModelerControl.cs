@@ -2033,7 +2033,10 @@ namespace MechanismModeler
 
 					//a joint may not have the base link as its child
 					if (jointNode.ChildLink != null && jointNode.ChildLink.BaseLink)
-						return false;
+					{
+						isOk = false;
+						break;
+					}
 				}
 			}
 

@@ -34,6 +34,7 @@ namespace MechanismModeler
       this.errorProviderPose = new System.Windows.Forms.ErrorProvider(this.components);
       this.checkBoxHomePosition = new System.Windows.Forms.CheckBox();
       this.groupBox1 = new System.Windows.Forms.GroupBox();
+      this.buttonResetJoints = new System.Windows.Forms.Button();
       ((System.ComponentModel.ISupportInitialize)(this.errorProviderPose)).BeginInit();
       this.SuspendLayout();
       // 
@@ -65,10 +66,18 @@ namespace MechanismModeler
       this.groupBox1.Name = "groupBox1";
       this.groupBox1.TabStop = false;
       // 
+      // buttonResetJoints
+      // 
+      resources.ApplyResources(this.buttonResetJoints, "buttonResetJoints");
+      this.buttonResetJoints.Name = "buttonResetJoints";
+      this.buttonResetJoints.UseVisualStyleBackColor = true;
+      this.buttonResetJoints.Click += new System.EventHandler(this.buttonResetJoints_Click);
+      // 
       // PoseEditor
       // 
       resources.ApplyResources(this, "$this");
       this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+      this.Controls.Add(this.buttonResetJoints);
       this.Controls.Add(this.groupBox1);
       this.Controls.Add(this.checkBoxHomePosition);
       this.Controls.Add(this.labelPoseName);
@@ -86,5 +95,6 @@ namespace MechanismModeler
     private System.Windows.Forms.CheckBox checkBoxHomePosition;
     private System.Windows.Forms.ErrorProvider errorProviderPose;
     private System.Windows.Forms.GroupBox groupBox1;
+    private System.Windows.Forms.Button buttonResetJoints;
   }
 }

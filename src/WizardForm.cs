@@ -398,6 +398,7 @@ namespace MechanismModeler
             // Start with the dummy-part option, matching the initial value of useDummy.
             radioButtonUseDummy.Checked = true;
             comboBoxExistingParts.Enabled = false;
+            SetNextButtonEnabledStatus();
 
             ArrayList invalidParts = new ArrayList();
             // Checking for already used Part entities and add them to a list of invalid Part choices.
@@ -524,7 +525,7 @@ namespace MechanismModeler
                 // TCPs.
                 if (myTcp.Name == textBoxTCPName.Text)
                 {
-                    if (MessageBox.Show(MechanismModelerResource.TOOL_REPLACE_TCP, MechanismModelerResource.TOOL_MESSBOX_HEADER1, MessageBoxButtons.YesNo) == DialogResult.Yes)
+                    if (MessageBox.Show(string.Format(MechanismModelerResource.TOOL_REPLACE_TCP, textBoxTCPName.Text), MechanismModelerResource.TOOL_MESSBOX_HEADER1, MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
                         myTcp.Name = textBoxTCPName.Text;
                         myTcp.Orientation = this.orientationControlTCPOrientation.Value;

@@ -59,7 +59,7 @@ namespace ABB.Robotics.RobotStudio.Stations
             Dependencies = source.Dependencies;
             CalibrationPositions = source.CalibrationPositions;
             Attributes = new AttributeCollection();
-            foreach (KeyValuePair<string, object> attribute in source.Attributes)
+            foreach (KeyValuePair<string, object> attribute in source.Attributes.Entries)
             {
                 Attributes.Add(attribute.Key, attribute.Value);
             }
@@ -229,7 +229,7 @@ namespace ABB.Robotics.RobotStudio.Stations
         }
     }
 
-    public class AttributeCollection : IEnumerable<KeyValuePair<string, object>>
+    public class AttributeCollection
     {
         private readonly Dictionary<string, object> items = new Dictionary<string, object>();
 
@@ -260,17 +260,25 @@ namespace ABB.Robotics.RobotStudio.Stations
             {
                 throw new ArgumentNullException(nameof(key));
             }
+            object old;
+            bool existed = items.TryGetValue(key, out old);
             items[key] = value;
+            Project.UndoContext.Record(() =>
+            {
+                if (existed)
+                {
+                    items[key] = old;
+                }
+                else
+                {
+                    items.Remove(key);
+                }
+            });
         }
 
-        public IEnumerator<KeyValuePair<string, object>> GetEnumerator()
+        internal IEnumerable<KeyValuePair<string, object>> Entries
         {
-            return items.GetEnumerator();
-        }
-
-        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
-        {
-            return GetEnumerator();
+            get { return items; }
         }
     }
 

@@ -52,6 +52,7 @@ namespace ABB.Robotics.RobotStudio
                 // The first name given to a new object is not a rename.
                 if (oldName != null && oldName != value)
                 {
+                    Project.UndoContext.Record(() => Name = oldName);
                     RaiseChanged(this, ProjectObjectChangeType.Renamed);
                     RaiseChanged(this, ProjectObjectChangeType.NameChanged);
                 }
@@ -109,9 +110,15 @@ namespace ABB.Robotics.RobotStudio
         Undo
     }
 
-    // Counts nested undo steps and records cancellations; it keeps no history to undo.
+    // Nested undo steps. While a step is open, changes to the station record how to revert
+    // themselves; CancelUndoStep reverts those of the innermost open step, and the outermost
+    // EndUndoStep forgets them and reports the step's changes to ProjectObjectChanged listeners.
     public class UndoContext
     {
+        private readonly List<Action> journal = new List<Action>();
+        private readonly Stack<int> stepStarts = new Stack<int>();
+        private bool reverting;
+
         internal UndoContext()
         {
         }
@@ -122,35 +129,61 @@ namespace ABB.Robotics.RobotStudio
         public event EventHandler Redone;
 #pragma warning restore CS0067
 
-        internal int Depth { get; private set; }
+        internal int Depth
+        {
+            get { return stepStarts.Count; }
+        }
 
         internal CancelUndoStepType? LastCancelType { get; private set; }
 
         public void BeginUndoStep(string name)
         {
-            Depth++;
+            stepStarts.Push(journal.Count);
         }
 
         public void EndUndoStep()
         {
-            if (Depth == 0)
+            if (stepStarts.Count == 0)
             {
                 throw new InvalidOperationException("EndUndoStep called without an open undo step.");
             }
-            Depth--;
-            if (Depth == 0)
+            stepStarts.Pop();
+            if (stepStarts.Count == 0)
             {
+                journal.Clear();
                 ProjectObject.FlushChanges();
             }
         }
 
         public void CancelUndoStep(CancelUndoStepType type)
         {
-            if (Depth == 0)
+            if (stepStarts.Count == 0)
             {
                 throw new InvalidOperationException("CancelUndoStep called without an open undo step.");
             }
             LastCancelType = type;
+            int start = stepStarts.Peek();
+            reverting = true;
+            try
+            {
+                for (int i = journal.Count - 1; i >= start; i--)
+                {
+                    journal[i]();
+                }
+            }
+            finally
+            {
+                reverting = false;
+                journal.RemoveRange(start, journal.Count - start);
+            }
+        }
+
+        internal void Record(Action revert)
+        {
+            if (stepStarts.Count > 0 && !reverting)
+            {
+                journal.Add(revert);
+            }
         }
     }
 

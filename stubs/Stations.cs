@@ -48,19 +48,32 @@ namespace ABB.Robotics.RobotStudio.Stations
     public class Transform
     {
         private readonly GraphicComponent owner;
+        private Matrix4 matrix;
 
         internal Transform(GraphicComponent owner)
         {
             this.owner = owner;
-            Matrix = Matrix4.Identity;
+            matrix = Matrix4.Identity;
         }
 
         internal Transform(Matrix4 matrix)
         {
-            Matrix = matrix;
+            this.matrix = matrix;
         }
 
-        public Matrix4 Matrix { get; set; }
+        public Matrix4 Matrix
+        {
+            get
+            {
+                return matrix;
+            }
+            set
+            {
+                Matrix4 old = matrix;
+                matrix = value;
+                Project.UndoContext.Record(() => matrix = old);
+            }
+        }
 
         public Matrix4 GlobalMatrix
         {
@@ -96,17 +109,7 @@ namespace ABB.Robotics.RobotStudio.Stations
 
         public Project ContainingProject
         {
-            get
-            {
-                ProjectObject parent = Parent;
-                Project project = parent as Project;
-                if (project != null)
-                {
-                    return project;
-                }
-                GraphicComponent component = parent as GraphicComponent;
-                return component?.ContainingProject;
-            }
+            get { return Parent as Project ?? (Parent as GraphicComponent)?.ContainingProject; }
         }
 
         public Transform Transform { get; }
@@ -177,9 +180,7 @@ namespace ABB.Robotics.RobotStudio.Stations
                     throw new InvalidOperationException("A component cannot be added to itself or to one of its members.");
                 }
             }
-            items.Add(component);
-            component.Owner = this;
-            ProjectObject.RaiseChanged(component, ProjectObjectChangeType.Loaded);
+            Insert(items.Count, component);
         }
 
         // The flag is accepted as the callers pass it; removal works the same either way.
@@ -189,10 +190,20 @@ namespace ABB.Robotics.RobotStudio.Stations
             {
                 return;
             }
-            items.Remove(component);
+            int index = items.IndexOf(component);
+            items.RemoveAt(index);
             component.Owner = null;
+            Project.UndoContext.Record(() => Insert(index, component));
             ProjectObject.RaiseChanged(component, ProjectObjectChangeType.Removed);
             ProjectObject.RaiseChanged(component, ProjectObjectChangeType.Deleted);
+        }
+
+        private void Insert(int index, GraphicComponent component)
+        {
+            items.Insert(index, component);
+            component.Owner = this;
+            Project.UndoContext.Record(() => Remove(component, false));
+            ProjectObject.RaiseChanged(component, ProjectObjectChangeType.Loaded);
         }
 
         public GraphicComponent[] ToArray()

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio;
+using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
 using MechanismModeler;
 using Xunit;
@@ -16,6 +17,24 @@ namespace MechanismModeler.Tests
     /// </summary>
     internal static class Host
     {
+        static bool s_started;
+
+        /// <summary>
+        /// Does the start program's part once per test run: creates the host's command buttons and
+        /// loads the add-in.
+        /// </summary>
+        internal static void Start()
+        {
+            if (s_started)
+                return;
+            s_started = true;
+            new CommandBarButton("MechanismModeler", "Create Mechanism");
+            new CommandBarButton("ModifyMechanism", "Modify Mechanism");
+            new CommandBarButton("CreateTool", "Create Tool");
+            new CommandBarButton("EditDelete", "Delete");
+            MechanismModelerMain.Initialize();
+        }
+
         /// <summary>
         /// Opens a new active station holding one part per name, each 0.1 m further along x.
         /// </summary>

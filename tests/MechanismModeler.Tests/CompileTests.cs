@@ -1,0 +1,383 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Windows.Forms;
+using ABB.Robotics.Math;
+using ABB.Robotics.RobotStudio;
+using ABB.Robotics.RobotStudio.Environment;
+using ABB.Robotics.RobotStudio.Stations;
+using ABBInternal.GUISupport;
+using Xunit;
+using R = MechanismModeler.MechanismModelerResource;
+
+namespace MechanismModeler.Tests
+{
+    /// <summary>
+    /// Builds and compiles mechanisms as a user does. Private members are reached only where the
+    /// program's path cannot run here (editor dialogs; buttons of a window the host never shows).
+    /// </summary>
+    internal static class Compiled
+    {
+        internal const int Links = 0, Joints = 1, Frames = 2, Calibrations = 3, Dependencies = 4;
+
+        internal static T Get<T>(object owner, string name)
+        {
+            for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo field = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                if (field != null)
+                    return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        internal static object Call(object owner, string name, params object[] args)
+        {
+            try
+            {
+                MethodInfo method = owner.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                return method != null ? method.Invoke(owner, args)
+                    : owner.GetType().GetProperty(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            }
+            catch (TargetInvocationException e)
+            {
+                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
+            }
+        }
+
+        /// <summary>Runs the action with every question answered Yes; returns the texts shown.</summary>
+        internal static List<string> Answered(Action action)
+        {
+            List<string> shown = new List<string>();
+            DialogStandIn.Answer = text => { shown.Add(text); return DialogResult.Yes; };
+            try
+            {
+                action();
+            }
+            finally
+            {
+                DialogStandIn.Answer = null;
+            }
+            return shown;
+        }
+
+        /// <summary>Hands the editor to the FormClosed handler as its HolderForm closing with the result would.</summary>
+        internal static void Hand(MechanismModelerControl c, string handler, Control editor, DialogResult result = DialogResult.OK)
+        {
+            using (HolderForm form = new HolderForm(false))
+            {
+                Get<Panel>(form, "panelControlContainer").Controls.Add(editor);
+                form.DialogResult = result;
+                Call(c, handler, form, new FormClosedEventArgs(CloseReason.UserClosing));
+            }
+        }
+
+        internal static MechanismModelerControl Window()
+        {
+            ToolWindow window = UIEnvironment.Windows["MechanismModeler"] as ToolWindow;
+            return window == null ? null : (MechanismModelerControl)window.Control;
+        }
+
+        /// <summary>A new station with the parts, and the modeler opened by the Create Mechanism command.</summary>
+        internal static MechanismModelerControl Open(string name, MechanismType type, params string[] parts)
+        {
+            Host.Start();
+            Host.OpenStation(parts);
+            CommandBarButton.FromID("MechanismModeler").Execute();
+            MechanismModelerControl c = Window();
+            Get<TextBox>(c, "textBoxMechanismName").Text = name;
+            Get<ComboBox>(c, "comboBoxMechanismType").SelectedIndex = (int)type;
+            return c;
+        }
+
+        internal static TreeNode Group(MechanismModelerControl c, int index)
+        {
+            return Get<TreeView>(c, "treeViewMechModel").Nodes[0].Nodes[index];
+        }
+
+        /// <summary>A new link from a LinkEditor, handed to linkHolderForm_FormClosed.</summary>
+        internal static LinkNode Link(MechanismModelerControl c, string name, bool baseLink, string part)
+        {
+            LinkNode link = Host.Link(name, baseLink, part);
+            LinkEditor editor = new LinkEditor(false);
+            editor.Link = link;
+            Hand(c, "linkHolderForm_FormClosed", editor);
+            return link;
+        }
+
+        /// <summary>What the FormClosed handlers do with a new node (JointEditor cannot load here).</summary>
+        internal static T Add<T>(MechanismModelerControl c, int group, T node) where T : TreeNode
+        {
+            Group(c, group).Nodes.Add(node);
+            Call(c, node is JointNode ? "UpdateParentChildLinkVerifier" : "ValidateTreeData");
+            return node;
+        }
+
+        /// <summary>Presses Compile, answering its question; returns the station's mechanism.</summary>
+        internal static Mechanism Compile(MechanismModelerControl c)
+        {
+            Assert.True(Get<Button>(c, "btnCompile").Enabled);
+            Answered(() => Call(c, "btnCompile_Click", null, EventArgs.Empty));
+            return Station.ActiveStation.GraphicComponents.OfType<Mechanism>().SingleOrDefault();
+        }
+
+        /// <summary>A compiled robot: links L0 (base) .. Ln on parts P0 .. Pn, joints J1 .. Jn (limits
+        /// -1..1), a frame on Ln and a calibration of J1.</summary>
+        internal static MechanismModelerControl Robot(out Mechanism mechanism, params ModelerJointType[] joints)
+        {
+            MechanismModelerControl c = Open("Mech", MechanismType.Robot,
+                Enumerable.Range(0, joints.Length + 1).Select(i => "P" + i).ToArray());
+            LinkNode parent = Link(c, "L0", true, "P0");
+            for (int i = 1; i <= joints.Length; i++)
+            {
+                LinkNode child = Link(c, "L" + i, false, "P" + i);
+                JointNode joint = Host.Joint("J" + i, parent, child, new Vector3(0, 0, i), new Vector3(0, 0, i + 1), Host.Constant(-1, 1));
+                joint.ModelerJointType = joints[i - 1];
+                Add(c, Joints, joint);
+                parent = child;
+            }
+            Add(c, Frames, new FrameNode("Tool1") { Link = parent, Transform = new Matrix4(new Vector3(0.3, 0, 0.4)) });
+            Add(c, Calibrations, new CalibrationNode((JointNode)Group(c, Joints).FirstNode) { Transform = new Matrix4(new Vector3(0, 0, 0.2)) });
+            mechanism = Compile(c);
+            return c;
+        }
+    }
+
+    /// <summary>Jobs 11 (compile) and 3 (modify).</summary>
+    public class CompileTests
+    {
+        static string V(Vector3 v)
+        {
+            return string.Format(CultureInfo.InvariantCulture, "({0:F4} {1:F4} {2:F4})", v.x, v.y, v.z);
+        }
+
+        /// <summary>The tree with everything the modeler keeps on its nodes.</summary>
+        static string Dump(TreeNode n)
+        {
+            string s = n.Name + "/" + n.Text;
+            JointNode j = n as JointNode;
+            if (j != null && j.Limits != null)
+                s += " " + j.ModelerJointType + j.IsActive + V(j.StartVector) + V(j.EndVector) + V(j.CrankChildPosition) + V(j.ParentRockerPosition)
+                    + V(j.RockerChildPosition) + j.Limits.LimitType + j.Limits.Min + ".." + j.Limits.Max;
+            FrameNode f = n as FrameNode;
+            if (f != null)
+                s += " " + V(f.Transform.Translation) + V(f.Transform.EulerZYX) + f.IsKinematicBaseFrame + f.IsTool;
+            CalibrationNode k = n as CalibrationNode;
+            if (k != null)
+                s += " " + V(k.Transform.Translation);
+            DependencyNode d = n as DependencyNode;
+            if (d != null)
+                s += " " + d.DependencyType + d.Factor + d.Function;
+            ComponentNode p = n as ComponentNode;
+            if (p != null)
+                s += " " + V(p.Component.Transform.Matrix.Translation) + V(p.Component.Transform.Matrix.EulerZYX);
+            return s + "(" + string.Join(" ", n.Nodes.Cast<TreeNode>().Select(Dump)) + ")";
+        }
+
+        static void AssertLinksHoldStationCopies(MechanismModelerControl c, Mechanism mechanism)
+        {
+            foreach (LinkNode link in Compiled.Group(c, Compiled.Links).Nodes)
+            {
+                GraphicComponent part = link.Components.Single();
+                Assert.Same(Station.ActiveStation, part.Parent);
+                Assert.DoesNotContain(part, mechanism.GraphicComponents);
+            }
+        }
+
+        [Fact]
+        public void Compile_PutsTheModelledMechanismIntoTheStation_AndRecompilesUnderItsOldName()
+        {
+            Mechanism mechanism;
+            MechanismModelerControl c = Compiled.Robot(out mechanism, ModelerJointType.Rotational);
+            Assert.NotNull(mechanism);
+            Assert.Equal("Mech", mechanism.Name);
+            Assert.Equal(MechanismType.Robot, mechanism.MechanismType);
+            Assert.Equal(new[] { "P0", "P1" }, mechanism.GraphicComponents.Select(p => p.Name));
+            MechanismModel model = MechanismModelerHelper.DeserializeMechanismModel(
+                (string)mechanism.Attributes[MechanismModelerControl.MechanismModelAttributeKey]);
+            Assert.Equal(new[] { "L0", "L1" }, model.Links.Select(l => l.Name));
+            Pose sync = (Pose)Compiled.Get<ListView>(c, "listViewPoses").Items.Cast<ListViewItem>().Single().Tag;
+            Assert.True(sync.SyncPose);
+            Assert.Equal(R.SYNCPOSE, sync.Name);
+            Assert.Equal(new double[1], sync.JointValues);
+            Assert.False(Compiled.Get<Button>(c, "btnCompile").Enabled);
+            AssertLinksHoldStationCopies(c, mechanism);
+
+            // A change enables Compile again; the new mechanism replaces the old one under its name.
+            mechanism.Name = "MyMech";
+            Compiled.Get<TextBox>(c, "textBoxMechanismName").Text = "Mech2";
+            Mechanism again = Compiled.Compile(c);
+            Assert.Equal(R.MODIFY_MECHANISM_QUESTION, DialogStandIn.LastMessage);
+            Assert.NotSame(mechanism, again);
+            Assert.Null(mechanism.Parent);
+            Assert.Equal("MyMech", again.Name);
+            Assert.Equal("Mech2", again.ModelName);
+            Assert.Same(c, Compiled.Window());
+            Assert.Single(Compiled.Get<ListView>(c, "listViewPoses").Items);
+            AssertLinksHoldStationCopies(c, again);
+            UIEnvironment.Windows["MechanismModeler"].Close();
+        }
+
+        [Fact]
+        public void Compile_FailureIsRolledBackAndReported_AndTheModelerStaysUsable()
+        {
+            MechanismModelerControl c = Compiled.Open("Mech", MechanismType.Robot, "Base", "Arm");
+            LinkNode baseLink = Compiled.Link(c, "L1", true, "Base");
+            LinkNode arm = Compiled.Link(c, "L2", false, "Arm");
+            // An axis without direction passes the tree's checks, but the builder refuses it.
+            JointNode joint = Compiled.Add(c, Compiled.Joints, Host.Joint("J1", baseLink, arm, new Vector3(0, 0, 0.2), new Vector3(0, 0, 0.2), Host.Constant(-1, 1)));
+            Compiled.Add(c, Compiled.Frames, new FrameNode("Tool1") { Link = arm });
+            Compiled.Add(c, Compiled.Calibrations, new CalibrationNode(joint));
+            GraphicComponent[] parts = Station.ActiveStation.GraphicComponents.ToArray();
+
+            Assert.Null(Compiled.Compile(c));
+            Assert.Equal(CancelUndoStepType.RollBack, Project.UndoContext.LastCancelType);
+            Assert.Equal(R.ERROR_NO_COMPILE_MECHANISM, DialogStandIn.LastMessage);
+            Assert.Equal(parts, Station.ActiveStation.GraphicComponents.ToArray());
+            Assert.Same(parts[0], baseLink.Components.Single());
+
+            joint.EndVector = new Vector3(0, 0, 0.4);
+            Assert.NotNull(Compiled.Compile(c));
+            UIEnvironment.Windows["MechanismModeler"].Close();
+        }
+
+        [Fact]
+        public void Compiler_HandsTheBuilderWhatEachMechanismTypeNeeds()
+        {
+            Host.OpenStation("Base", "Arm", "Crank", "Rocker");
+            LinkNode l1 = Host.Link("L1", true, "Base"), l2 = Host.Link("L2", false, "Arm");
+            LinkNode l3 = Host.Link("L3", false, "Crank"), l4 = Host.Link("L4", false, "Rocker");
+            JointNode j1 = Host.Joint("J1", l1, l2, new Vector3(0, 0, 0.1), new Vector3(0, 0, 0.3), Host.Constant(-1, 1));
+            JointNode j2 = Host.Joint("J2", l2, l3, new Vector3(0, 0, 0.3), new Vector3(0.2, 0, 0.3), new Limits { Min = -0.5, Max = 0.5, Points = new[] { 0.1, 0.2 } });
+            j2.ModelerJointType = ModelerJointType.Prismatic;
+            JointNode j3 = Host.Joint("J3", l1, l4, new Vector3(0.1, 0, 0.1), new Vector3(0.1, 0.2, 0.1), Host.Constant(-2, 2));
+            j3.ModelerJointType = ModelerJointType.FourBar;
+            j3.CrankLink = l2;
+            j3.RockerLink = l3;
+            j3.CrankChildPosition = new Vector3(0.2, 0, 0.1);
+            j3.ParentRockerPosition = new Vector3(0, 0.1, 0.1);
+            j3.RockerChildPosition = new Vector3(0.2, 0.1, 0.1);
+            Matrix4 tcp = new Matrix4(new Vector3(0, 0, 0.5)), kinematicBase = new Matrix4(new Vector3(1, 0, 0));
+            Matrix4 t1 = new Matrix4(new Vector3(0, 0, 0.1)), t2 = new Matrix4(new Vector3(0, 0, 0.3));
+            TreeNode links = Host.Group(l1, l2, l3, l4), joints = Host.Group(j1, j2, j3);
+            TreeNode frames = Host.Group(
+                new FrameNode("Tcp1") { Link = l4, Transform = tcp, Mass = 2, CenterOfGravity = new Vector3(0, 0, 0.1) },
+                new FrameNode("Base1") { IsKinematicBaseFrame = true, Transform = kinematicBase });
+            // Listed out of joint order: the builder gets them in joint order.
+            TreeNode calibrations = Host.Group(new CalibrationNode(j2) { Transform = t2 }, new CalibrationNode(j1) { Transform = t1 });
+            TreeNode dependencies = Host.Group(
+                new DependencyNode(j3) { DependencyType = LimitType.Constant, LeadJoint = j1, Factor = 2 },
+                new DependencyNode(j2) { DependencyType = LimitType.Variable, Function = "J1*0.5" });
+
+            foreach (MechanismType type in Enum.GetValues(typeof(MechanismType)))
+            {
+                MechanismModel model = new MechanismModel { Name = "M", MechanismType = type };
+                MechanismBuilder b = new MechanismCompiler(null, links, joints, frames, calibrations, dependencies)
+                    .GenerateBuilderWithMechanism(model);
+                bool tool = type == MechanismType.Tool;
+
+                Assert.Equal("L1", b.BaseLinkValue);
+                Assert.Equal(new[] { "L1", "L2", "L3", "L4" }, b.Links.Select(l => l.Key));
+                Assert.Equal(new[] { "J1", "J2", "J3" }, b.Joints.Select(j => j.Name));
+                Assert.Equal(JointType.Prismatic, b.Joints[1].Type);
+                FourBarJointRecord fourBar = (FourBarJointRecord)b.Joints[2];
+                Assert.Equal(new[] { "L1", "L4", "L2", "L3" }, new[] { fourBar.ParentLink, fourBar.ChildLink, fourBar.CrankLink, fourBar.RockerLink });
+                Assert.True(fourBar.Axis.AlmostEquals(new Vector3(0, 0.2, 0)) && fourBar.RockerChildPosition.AlmostEquals(j3.RockerChildPosition));
+                Assert.Equal(new[] { -1.0, 1, -2, 2 }, new[] { b.Limits["J1"].Min, b.Limits["J1"].Max, b.Limits["J3"].Min, b.Limits["J3"].Max });
+                Assert.Equal(new[] { 0.1, 0.2 }, b.Limits["J2"].Points);
+                Assert.Equal(new[] { t1, t2 }, b.Calibration);
+                Assert.Equal(tool || type == MechanismType.ExternalAxis ? t1 : (Matrix4?)null, b.BaseFrameValue);
+                Assert.Equal(kinematicBase, b.KinematicBaseFrameValue);
+                Assert.Equal(tool ? new[] { "Tcp1" } : new string[0], b.ToolData.Select(t => t.Name));
+                Assert.Equal(tool ? new string[0] : new[] { "Tcp1" }, b.Flanges.Select(f => f.Name));
+                Assert.Equal(tool ? 2 : (double?)null, b.LoadData?.Mass);
+                Assert.Equal(new[] { "J3 J1 2 ", "J2  0 J1*0.5" },
+                    b.Dependencies.Select(d => d.Joint + " " + d.LeadJoint + " " + d.Factor + " " + d.Function));
+            }
+        }
+
+        [Fact]
+        public void Modify_RebuildsTheCompiledTreeFromTheStoredModel()
+        {
+            MechanismModelerControl c = Compiled.Open("Dev", MechanismType.Device, "Base", "Arm", "Crank", "Rocker");
+            LinkNode l1 = Compiled.Link(c, "L1", true, "Base"), l2 = Compiled.Link(c, "L2", false, "Arm");
+            LinkNode l3 = Compiled.Link(c, "L3", false, "Crank"), l4 = Compiled.Link(c, "L4", false, "Rocker");
+            JointNode j1 = Compiled.Add(c, Compiled.Joints, Host.Joint("J1", l1, l2, new Vector3(0, 0, 0.1), new Vector3(0, 0, 0.3), Host.Constant(-1, 1)));
+            JointNode j2 = Host.Joint("J2", l1, l4, new Vector3(0.1, 0, 0.1), new Vector3(0.1, 0.2, 0.1), Host.Constant(-0.5, 0.5));
+            j2.ModelerJointType = ModelerJointType.FourBar;
+            j2.CrankLink = l2;
+            j2.RockerLink = l3;
+            j2.CrankChildPosition = new Vector3(0.2, 0, 0.1);
+            j2.ParentRockerPosition = new Vector3(0, 0.1, 0.1);
+            j2.RockerChildPosition = new Vector3(0.2, 0.1, 0.1);
+            Compiled.Add(c, Compiled.Joints, j2);
+            Compiled.Add(c, Compiled.Frames, new FrameNode("F1") { Link = l2, Transform = new Matrix4(new Vector3(0.3, 0, 0.4), new Vector3(0, 0.5, 0)) });
+            Compiled.Add(c, Compiled.Calibrations, new CalibrationNode(j1) { Transform = new Matrix4(new Vector3(0, 0, 0.2)) });
+            Compiled.Add(c, Compiled.Dependencies, new DependencyNode(j2) { DependencyType = LimitType.Constant, LeadJoint = j1, Factor = 2 });
+            string tree = Dump(Compiled.Get<TreeView>(c, "treeViewMechModel").Nodes[0]);
+            Mechanism mechanism = Compiled.Compile(c);
+
+            Selection.SelectedObjects.Clear();
+            Selection.SelectedObjects.Add(mechanism);
+            CommandBarButton.FromID("ModifyMechanism").Execute();
+            ToolWindow window = (ToolWindow)UIEnvironment.Windows["MechanismModeler"];
+            MechanismModelerControl m = (MechanismModelerControl)window.Control;
+            Assert.NotSame(c, m);
+            Assert.Equal(string.Format(R.MECHANISM, R.MODIFY), window.Caption);
+            Assert.Equal("Modeling", UIEnvironment.ActiveRibbonTab.Id);
+            Assert.Equal(tree, Dump(Compiled.Get<TreeView>(m, "treeViewMechModel").Nodes[0]));
+            Assert.Equal((int)MechanismType.Device, Compiled.Get<ComboBox>(m, "comboBoxMechanismType").SelectedIndex);
+            AssertLinksHoldStationCopies(m, mechanism);
+            // Compile stays off until something changes, and the rebuilt tree is complete.
+            Button compile = Compiled.Get<Button>(m, "btnCompile");
+            Assert.False(compile.Enabled);
+            Compiled.Get<TextBox>(m, "textBoxMechanismName").Text = "Dev2";
+            Assert.True(compile.Enabled);
+            window.Close();
+        }
+
+        [Fact]
+        public void Modify_ShowsOnlyPosesForAMechanismWithoutModel_AndLogsAnAttachedOne()
+        {
+            Mechanism robot;
+            Compiled.Robot(out robot, ModelerJointType.Rotational);
+            NewTool newTool = new NewTool { ToolName = "Gripper", Mass = 1 };
+            newTool.TcpList.Add(new MyTCP { Name = "Tcp1", Position = new Vector3(0, 0, 0.1) });
+            newTool.ConstructTool();
+            Mechanism tool = (Mechanism)Selection.SelectedObjects.Single();
+
+            CommandBarButton.FromID("ModifyMechanism").Execute();
+            MechanismModelerControl m = Compiled.Window();
+            Assert.True(Compiled.Get<SplitContainer>(m, "splitContainerMech").Panel1Collapsed);
+            Assert.False(Compiled.Get<SplitContainer>(m, "splitContainerMech").Panel2Collapsed);
+            Assert.Equal("Gripper", Compiled.Get<TextBox>(m, "textBoxMechanismName").Text);
+            Assert.Empty(Compiled.Group(m, Compiled.Links).Nodes);
+            Assert.False(Compiled.Get<Button>(m, "btnCompile").Enabled);
+
+            // The tool now hangs on the robot's last link: the robot is not rebuilt.
+            Station.ActiveStation.Attachments.Add(new Attachment(robot.GraphicComponents.Last(), tool));
+            List<string> log = new List<string>();
+            Action<string> logged = text => log.Add(text);
+            Logger.MessageAdded += logged;
+            try
+            {
+                Selection.SelectedObjects.Clear();
+                Selection.SelectedObjects.Add(robot);
+                CommandBarButton.FromID("ModifyMechanism").Execute();
+            }
+            finally
+            {
+                Logger.MessageAdded -= logged;
+            }
+            m = Compiled.Window();
+            Assert.Contains(R.MECHANISM_ATTACHMENT, log);
+            Assert.True(Compiled.Get<SplitContainer>(m, "splitContainerMech").Panel1Collapsed);
+            Assert.Empty(Compiled.Group(m, Compiled.Links).Nodes);
+            UIEnvironment.Windows["MechanismModeler"].Close();
+        }
+    }
+}
