@@ -165,11 +165,16 @@ namespace ABB.Robotics.RobotStudio.Environment
                 if (side == DockStyle.Left || side == DockStyle.Right)
                 {
                     sidePanel.Width = System.Math.Max(sidePanel.Width, control.Width + 8);
+                    sidePanel.Height = workArea.ClientSize.Height;
                 }
                 else
                 {
                     sidePanel.Height = System.Math.Max(sidePanel.Height, control.Height + 28);
+                    sidePanel.Width = workArea.ClientSize.Width;
                 }
+                // The hidden panels are not laid out yet: giving them their final size first keeps an
+                // anchored control from being squeezed below its own layout on the way.
+                container.Size = sidePanel.ClientSize;
                 control.Dock = DockStyle.Fill;
                 container.Controls.Add(control);
             }

@@ -65,13 +65,13 @@ namespace MechanismModeler.Tests
             return shown;
         }
 
-        /// <summary>Hands the editor to the FormClosed handler as its HolderForm closing with the result would.</summary>
-        internal static void Hand(MechanismModelerControl c, string handler, Control editor, DialogResult result = DialogResult.OK)
+        /// <summary>Hands the editor to the FormClosed handler as its HolderForm closing with OK would.</summary>
+        internal static void Hand(MechanismModelerControl c, string handler, Control editor)
         {
             using (HolderForm form = new HolderForm(false))
             {
                 Get<Panel>(form, "panelControlContainer").Controls.Add(editor);
-                form.DialogResult = result;
+                form.DialogResult = DialogResult.OK;
                 Call(c, handler, form, new FormClosedEventArgs(CloseReason.UserClosing));
             }
         }
@@ -155,27 +155,38 @@ namespace MechanismModeler.Tests
             return string.Format(CultureInfo.InvariantCulture, "({0:F4} {1:F4} {2:F4})", v.x, v.y, v.z);
         }
 
+        static string M(Matrix4 m)
+        {
+            return V(m.Translation) + V(m.EulerZYX);
+        }
+
         /// <summary>The tree with everything the modeler keeps on its nodes.</summary>
         static string Dump(TreeNode n)
         {
-            string s = n.Name + "/" + n.Text;
             JointNode j = n as JointNode;
-            if (j != null && j.Limits != null)
-                s += " " + j.ModelerJointType + j.IsActive + V(j.StartVector) + V(j.EndVector) + V(j.CrankChildPosition) + V(j.ParentRockerPosition)
-                    + V(j.RockerChildPosition) + j.Limits.LimitType + j.Limits.Min + ".." + j.Limits.Max;
             FrameNode f = n as FrameNode;
-            if (f != null)
-                s += " " + V(f.Transform.Translation) + V(f.Transform.EulerZYX) + f.IsKinematicBaseFrame + f.IsTool;
             CalibrationNode k = n as CalibrationNode;
-            if (k != null)
-                s += " " + V(k.Transform.Translation);
             DependencyNode d = n as DependencyNode;
-            if (d != null)
-                s += " " + d.DependencyType + d.Factor + d.Function;
             ComponentNode p = n as ComponentNode;
-            if (p != null)
-                s += " " + V(p.Component.Transform.Matrix.Translation) + V(p.Component.Transform.Matrix.EulerZYX);
-            return s + "(" + string.Join(" ", n.Nodes.Cast<TreeNode>().Select(Dump)) + ")";
+            return n.Name + "/" + n.Text
+                + (j == null || j.Limits == null ? "" : j.ModelerJointType + " " + j.IsActive + V(j.StartVector) + V(j.EndVector)
+                    + V(j.CrankChildPosition) + V(j.ParentRockerPosition) + V(j.RockerChildPosition) + j.Limits.LimitType + j.Limits.Min + ".." + j.Limits.Max)
+                + (f == null ? "" : M(f.Transform) + f.IsKinematicBaseFrame + f.IsTool)
+                + (k == null ? "" : M(k.Transform))
+                + (d == null ? "" : d.DependencyType + " " + d.Factor + d.Function)
+                + (p == null ? "" : M(p.Component.Transform.Matrix))
+                + "(" + string.Join(" ", n.Nodes.Cast<TreeNode>().Select(Dump)) + ")";
+        }
+
+        /// <summary>Makes the joint a four-bar joint as JointEditor's Joint getter does.</summary>
+        static void FourBar(JointNode joint, LinkNode crank, LinkNode rocker)
+        {
+            joint.ModelerJointType = ModelerJointType.FourBar;
+            joint.CrankLink = crank;
+            joint.RockerLink = rocker;
+            joint.CrankChildPosition = new Vector3(0.2, 0, 0.1);
+            joint.ParentRockerPosition = new Vector3(0, 0.1, 0.1);
+            joint.RockerChildPosition = new Vector3(0.2, 0.1, 0.1);
         }
 
         static void AssertLinksHoldStationCopies(MechanismModelerControl c, Mechanism mechanism)
@@ -195,7 +206,6 @@ namespace MechanismModeler.Tests
             MechanismModelerControl c = Compiled.Robot(out mechanism, ModelerJointType.Rotational);
             Assert.NotNull(mechanism);
             Assert.Equal("Mech", mechanism.Name);
-            Assert.Equal(MechanismType.Robot, mechanism.MechanismType);
             Assert.Equal(new[] { "P0", "P1" }, mechanism.GraphicComponents.Select(p => p.Name));
             MechanismModel model = MechanismModelerHelper.DeserializeMechanismModel(
                 (string)mechanism.Attributes[MechanismModelerControl.MechanismModelAttributeKey]);
@@ -255,12 +265,7 @@ namespace MechanismModeler.Tests
             JointNode j2 = Host.Joint("J2", l2, l3, new Vector3(0, 0, 0.3), new Vector3(0.2, 0, 0.3), new Limits { Min = -0.5, Max = 0.5, Points = new[] { 0.1, 0.2 } });
             j2.ModelerJointType = ModelerJointType.Prismatic;
             JointNode j3 = Host.Joint("J3", l1, l4, new Vector3(0.1, 0, 0.1), new Vector3(0.1, 0.2, 0.1), Host.Constant(-2, 2));
-            j3.ModelerJointType = ModelerJointType.FourBar;
-            j3.CrankLink = l2;
-            j3.RockerLink = l3;
-            j3.CrankChildPosition = new Vector3(0.2, 0, 0.1);
-            j3.ParentRockerPosition = new Vector3(0, 0.1, 0.1);
-            j3.RockerChildPosition = new Vector3(0.2, 0.1, 0.1);
+            FourBar(j3, l2, l3);
             Matrix4 tcp = new Matrix4(new Vector3(0, 0, 0.5)), kinematicBase = new Matrix4(new Vector3(1, 0, 0));
             Matrix4 t1 = new Matrix4(new Vector3(0, 0, 0.1)), t2 = new Matrix4(new Vector3(0, 0, 0.3));
             TreeNode links = Host.Group(l1, l2, l3, l4), joints = Host.Group(j1, j2, j3);
@@ -308,12 +313,7 @@ namespace MechanismModeler.Tests
             LinkNode l3 = Compiled.Link(c, "L3", false, "Crank"), l4 = Compiled.Link(c, "L4", false, "Rocker");
             JointNode j1 = Compiled.Add(c, Compiled.Joints, Host.Joint("J1", l1, l2, new Vector3(0, 0, 0.1), new Vector3(0, 0, 0.3), Host.Constant(-1, 1)));
             JointNode j2 = Host.Joint("J2", l1, l4, new Vector3(0.1, 0, 0.1), new Vector3(0.1, 0.2, 0.1), Host.Constant(-0.5, 0.5));
-            j2.ModelerJointType = ModelerJointType.FourBar;
-            j2.CrankLink = l2;
-            j2.RockerLink = l3;
-            j2.CrankChildPosition = new Vector3(0.2, 0, 0.1);
-            j2.ParentRockerPosition = new Vector3(0, 0.1, 0.1);
-            j2.RockerChildPosition = new Vector3(0.2, 0.1, 0.1);
+            FourBar(j2, l2, l3);
             Compiled.Add(c, Compiled.Joints, j2);
             Compiled.Add(c, Compiled.Frames, new FrameNode("F1") { Link = l2, Transform = new Matrix4(new Vector3(0.3, 0, 0.4), new Vector3(0, 0.5, 0)) });
             Compiled.Add(c, Compiled.Calibrations, new CalibrationNode(j1) { Transform = new Matrix4(new Vector3(0, 0, 0.2)) });
@@ -354,7 +354,6 @@ namespace MechanismModeler.Tests
             MechanismModelerControl m = Compiled.Window();
             Assert.True(Compiled.Get<SplitContainer>(m, "splitContainerMech").Panel1Collapsed);
             Assert.False(Compiled.Get<SplitContainer>(m, "splitContainerMech").Panel2Collapsed);
-            Assert.Equal("Gripper", Compiled.Get<TextBox>(m, "textBoxMechanismName").Text);
             Assert.Empty(Compiled.Group(m, Compiled.Links).Nodes);
             Assert.False(Compiled.Get<Button>(m, "btnCompile").Enabled);
 

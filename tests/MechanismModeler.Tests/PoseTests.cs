@@ -11,9 +11,8 @@ using R = MechanismModeler.MechanismModelerResource;
 namespace MechanismModeler.Tests
 {
     /// <summary>
-    /// Jobs 12 (poses), 13 (transition times) and 14 (joint mapping) on a mechanism compiled through
-    /// the Compile button's handler. The editors are driven directly and handed to the modeler as
-    /// its FormClosed handlers take them (HolderForm cannot hold them under Mono).
+    /// Jobs 12 (poses), 13 (transition times) and 14 (joint mapping) on a compiled mechanism. The
+    /// editors are driven directly and handed over as the FormClosed handlers take them.
     /// </summary>
     public class PoseTests
     {
