@@ -412,17 +412,20 @@ namespace ABB.Robotics.RobotStudio.Stations.Forms
         }
     }
 
-    /// <summary>A position (x, y, z) in SI units, shown in the display unit of LabelQuantity.</summary>
-    public class PositionControl : UserControl
+    /// <summary>
+    /// Three boxes holding a vector in SI units, shown in the display unit of LabelQuantity: the
+    /// common part of the position, orientation and inertia controls.
+    /// </summary>
+    public abstract class VectorControl : UserControl
     {
         readonly VectorBoxes boxes;
 
-        public PositionControl()
+        internal VectorControl(string[] names, BuiltinQuantity quantity)
         {
-            boxes = new VectorBoxes(this, new[] { "X", "Y", "Z" });
+            boxes = new VectorBoxes(this, names);
             boxes.ValueChanged += (s, e) => OnEvent(ValueChanged);
             boxes.IsValidChanged += (s, e) => OnEvent(IsValidChanged);
-            boxes.Quantity = BuiltinQuantity.Length;
+            boxes.Quantity = quantity;
         }
 
         public event EventHandler ValueChanged;
@@ -457,9 +460,6 @@ namespace ABB.Robotics.RobotStudio.Stations.Forms
         {
             set { boxes.ReadOnly = value; }
         }
-
-        /// <summary>The frame the values are given in; kept for the caller, who converts.</summary>
-        public RefCoordSys RefCoordSys { get; set; }
 
         public bool ShowLabel
         {
@@ -480,60 +480,24 @@ namespace ABB.Robotics.RobotStudio.Stations.Forms
         }
     }
 
-    /// <summary>An orientation as Euler ZYX angles (x, y, z) in radians, shown in display units.</summary>
-    public class OrientationControl : UserControl
+    /// <summary>A position (x, y, z) in SI units, shown in the display unit of LabelQuantity.</summary>
+    public class PositionControl : VectorControl
     {
-        readonly VectorBoxes boxes;
+        public PositionControl()
+            : base(new[] { "X", "Y", "Z" }, BuiltinQuantity.Length)
+        {
+        }
 
+        /// <summary>The frame the values are given in; kept for the caller, who converts.</summary>
+        public RefCoordSys RefCoordSys { get; set; }
+    }
+
+    /// <summary>An orientation as Euler ZYX angles (x, y, z) in radians, shown in display units.</summary>
+    public class OrientationControl : VectorControl
+    {
         public OrientationControl()
+            : base(new[] { "RX", "RY", "RZ" }, BuiltinQuantity.Angle)
         {
-            boxes = new VectorBoxes(this, new[] { "RX", "RY", "RZ" });
-            boxes.ValueChanged += (s, e) => OnEvent(ValueChanged);
-            boxes.IsValidChanged += (s, e) => OnEvent(IsValidChanged);
-            boxes.Quantity = BuiltinQuantity.Angle;
-        }
-
-        public event EventHandler ValueChanged;
-
-        public event EventHandler IsValidChanged;
-
-        public Vector3 Value
-        {
-            get { return boxes.Value; }
-            set { boxes.Value = value; }
-        }
-
-        public bool IsValid
-        {
-            get { return boxes.IsValid; }
-        }
-
-        public ErrorProvider ErrorProviderControl
-        {
-            set { boxes.ErrorProvider = value; }
-        }
-
-        public BuiltinQuantity LabelQuantity
-        {
-            set { boxes.Quantity = value; }
-        }
-
-        /// <summary>Kept as given; the value always has three components.</summary>
-        public int NumTextBoxes { get; set; }
-
-        public bool ReadOnly
-        {
-            set { boxes.ReadOnly = value; }
-        }
-
-        public bool ShowLabel
-        {
-            set { boxes.ShowLabel = value; }
-        }
-
-        public bool VerticalLayout
-        {
-            set { boxes.Vertical = value; }
         }
 
         /// <summary>Kept as given; the stand-in always shows Euler angles.</summary>
@@ -541,73 +505,14 @@ namespace ABB.Robotics.RobotStudio.Stations.Forms
 
         /// <summary>Kept as given; the stand-in always shows Euler angles.</summary>
         public bool QuaternionMode { get; set; }
-
-        void OnEvent(EventHandler handler)
-        {
-            if (handler != null)
-            {
-                handler(this, EventArgs.Empty);
-            }
-        }
     }
 
     /// <summary>The principal moments of inertia (x, y, z) in kg m^2, shown in display units.</summary>
-    public class InertiaControl : UserControl
+    public class InertiaControl : VectorControl
     {
-        readonly VectorBoxes boxes;
-
         public InertiaControl()
+            : base(new[] { "IX", "IY", "IZ" }, BuiltinQuantity.MassatLengthSquared)
         {
-            boxes = new VectorBoxes(this, new[] { "IX", "IY", "IZ" });
-            boxes.IsValidChanged += (s, e) =>
-            {
-                if (IsValidChanged != null)
-                {
-                    IsValidChanged(this, EventArgs.Empty);
-                }
-            };
-            boxes.Quantity = BuiltinQuantity.MassatLengthSquared;
-        }
-
-        public event EventHandler IsValidChanged;
-
-        public Vector3 Value
-        {
-            get { return boxes.Value; }
-            set { boxes.Value = value; }
-        }
-
-        public bool IsValid
-        {
-            get { return boxes.IsValid; }
-        }
-
-        public ErrorProvider ErrorProviderControl
-        {
-            set { boxes.ErrorProvider = value; }
-        }
-
-        public BuiltinQuantity LabelQuantity
-        {
-            set { boxes.Quantity = value; }
-        }
-
-        /// <summary>Kept as given; the value always has three components.</summary>
-        public int NumTextBoxes { get; set; }
-
-        public bool ReadOnly
-        {
-            set { boxes.ReadOnly = value; }
-        }
-
-        public bool ShowLabel
-        {
-            set { boxes.ShowLabel = value; }
-        }
-
-        public bool VerticalLayout
-        {
-            set { boxes.Vertical = value; }
         }
     }
 

@@ -23,59 +23,6 @@ namespace MechanismModeler.Tests
     {
         internal const int Links = 0, Joints = 1, Frames = 2, Calibrations = 3, Dependencies = 4;
 
-        internal static T Get<T>(object owner, string name)
-        {
-            for (Type t = owner.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo field = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
-                if (field != null)
-                    return (T)field.GetValue(owner);
-            }
-            throw new MissingFieldException(name);
-        }
-
-        internal static object Call(object owner, string name, params object[] args)
-        {
-            try
-            {
-                MethodInfo method = owner.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance);
-                return method != null ? method.Invoke(owner, args)
-                    : owner.GetType().GetProperty(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-            }
-            catch (TargetInvocationException e)
-            {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                throw;
-            }
-        }
-
-        /// <summary>Runs the action with every question answered Yes; returns the texts shown.</summary>
-        internal static List<string> Answered(Action action)
-        {
-            List<string> shown = new List<string>();
-            DialogStandIn.Answer = text => { shown.Add(text); return DialogResult.Yes; };
-            try
-            {
-                action();
-            }
-            finally
-            {
-                DialogStandIn.Answer = null;
-            }
-            return shown;
-        }
-
-        /// <summary>Hands the editor to the FormClosed handler as its HolderForm closing with OK would.</summary>
-        internal static void Hand(MechanismModelerControl c, string handler, Control editor)
-        {
-            using (HolderForm form = new HolderForm(false))
-            {
-                Get<Panel>(form, "panelControlContainer").Controls.Add(editor);
-                form.DialogResult = DialogResult.OK;
-                Call(c, handler, form, new FormClosedEventArgs(CloseReason.UserClosing));
-            }
-        }
-
         internal static MechanismModelerControl Window()
         {
             ToolWindow window = UIEnvironment.Windows["MechanismModeler"] as ToolWindow;
@@ -89,14 +36,9 @@ namespace MechanismModeler.Tests
             Host.OpenStation(parts);
             CommandBarButton.FromID("MechanismModeler").Execute();
             MechanismModelerControl c = Window();
-            Get<TextBox>(c, "textBoxMechanismName").Text = name;
-            Get<ComboBox>(c, "comboBoxMechanismType").SelectedIndex = (int)type;
+            Host.Get<TextBox>(c, "textBoxMechanismName").Text = name;
+            Host.Get<ComboBox>(c, "comboBoxMechanismType").SelectedIndex = (int)type;
             return c;
-        }
-
-        internal static TreeNode Group(MechanismModelerControl c, int index)
-        {
-            return Get<TreeView>(c, "treeViewMechModel").Nodes[0].Nodes[index];
         }
 
         /// <summary>A new link from a LinkEditor, handed to linkHolderForm_FormClosed.</summary>
@@ -105,23 +47,23 @@ namespace MechanismModeler.Tests
             LinkNode link = Host.Link(name, baseLink, part);
             LinkEditor editor = new LinkEditor(false);
             editor.Link = link;
-            Hand(c, "linkHolderForm_FormClosed", editor);
+            Host.Hand(c, "linkHolderForm_FormClosed", editor);
             return link;
         }
 
         /// <summary>What the FormClosed handlers do with a new node (JointEditor cannot load here).</summary>
         internal static T Add<T>(MechanismModelerControl c, int group, T node) where T : TreeNode
         {
-            Group(c, group).Nodes.Add(node);
-            Call(c, node is JointNode ? "UpdateParentChildLinkVerifier" : "ValidateTreeData");
+            Host.Group(c, group).Nodes.Add(node);
+            Host.Call(c, node is JointNode ? "UpdateParentChildLinkVerifier" : "ValidateTreeData");
             return node;
         }
 
         /// <summary>Presses Compile, answering its question; returns the station's mechanism.</summary>
         internal static Mechanism Compile(MechanismModelerControl c)
         {
-            Assert.True(Get<Button>(c, "btnCompile").Enabled);
-            Answered(() => Call(c, "btnCompile_Click", null, EventArgs.Empty));
+            Assert.True(Host.Get<Button>(c, "btnCompile").Enabled);
+            Host.Answered(t => DialogResult.Yes, () => Host.Call(c, "btnCompile_Click", null, EventArgs.Empty));
             return Station.ActiveStation.GraphicComponents.OfType<Mechanism>().SingleOrDefault();
         }
 
@@ -141,7 +83,7 @@ namespace MechanismModeler.Tests
                 parent = child;
             }
             Add(c, Frames, new FrameNode("Tool1") { Link = parent, Transform = new Matrix4(new Vector3(0.3, 0, 0.4)) });
-            Add(c, Calibrations, new CalibrationNode((JointNode)Group(c, Joints).FirstNode) { Transform = new Matrix4(new Vector3(0, 0, 0.2)) });
+            Add(c, Calibrations, new CalibrationNode((JointNode)Host.Group(c, Joints).FirstNode) { Transform = new Matrix4(new Vector3(0, 0, 0.2)) });
             mechanism = Compile(c);
             return c;
         }
@@ -191,7 +133,7 @@ namespace MechanismModeler.Tests
 
         static void AssertLinksHoldStationCopies(MechanismModelerControl c, Mechanism mechanism)
         {
-            foreach (LinkNode link in Compiled.Group(c, Compiled.Links).Nodes)
+            foreach (LinkNode link in Host.Group(c, Compiled.Links).Nodes)
             {
                 GraphicComponent part = link.Components.Single();
                 Assert.Same(Station.ActiveStation, part.Parent);
@@ -210,16 +152,16 @@ namespace MechanismModeler.Tests
             MechanismModel model = MechanismModelerHelper.DeserializeMechanismModel(
                 (string)mechanism.Attributes[MechanismModelerControl.MechanismModelAttributeKey]);
             Assert.Equal(new[] { "L0", "L1" }, model.Links.Select(l => l.Name));
-            Pose sync = (Pose)Compiled.Get<ListView>(c, "listViewPoses").Items.Cast<ListViewItem>().Single().Tag;
+            Pose sync = (Pose)Host.Get<ListView>(c, "listViewPoses").Items.Cast<ListViewItem>().Single().Tag;
             Assert.True(sync.SyncPose);
             Assert.Equal(R.SYNCPOSE, sync.Name);
             Assert.Equal(new double[1], sync.JointValues);
-            Assert.False(Compiled.Get<Button>(c, "btnCompile").Enabled);
+            Assert.False(Host.Get<Button>(c, "btnCompile").Enabled);
             AssertLinksHoldStationCopies(c, mechanism);
 
             // A change enables Compile again; the new mechanism replaces the old one under its name.
             mechanism.Name = "MyMech";
-            Compiled.Get<TextBox>(c, "textBoxMechanismName").Text = "Mech2";
+            Host.Get<TextBox>(c, "textBoxMechanismName").Text = "Mech2";
             Mechanism again = Compiled.Compile(c);
             Assert.Equal(R.MODIFY_MECHANISM_QUESTION, DialogStandIn.LastMessage);
             Assert.NotSame(mechanism, again);
@@ -227,7 +169,7 @@ namespace MechanismModeler.Tests
             Assert.Equal("MyMech", again.Name);
             Assert.Equal("Mech2", again.ModelName);
             Assert.Same(c, Compiled.Window());
-            Assert.Single(Compiled.Get<ListView>(c, "listViewPoses").Items);
+            Assert.Single(Host.Get<ListView>(c, "listViewPoses").Items);
             AssertLinksHoldStationCopies(c, again);
             UIEnvironment.Windows["MechanismModeler"].Close();
         }
@@ -318,7 +260,7 @@ namespace MechanismModeler.Tests
             Compiled.Add(c, Compiled.Frames, new FrameNode("F1") { Link = l2, Transform = new Matrix4(new Vector3(0.3, 0, 0.4), new Vector3(0, 0.5, 0)) });
             Compiled.Add(c, Compiled.Calibrations, new CalibrationNode(j1) { Transform = new Matrix4(new Vector3(0, 0, 0.2)) });
             Compiled.Add(c, Compiled.Dependencies, new DependencyNode(j2) { DependencyType = LimitType.Constant, LeadJoint = j1, Factor = 2 });
-            string tree = Dump(Compiled.Get<TreeView>(c, "treeViewMechModel").Nodes[0]);
+            string tree = Dump(Host.Get<TreeView>(c, "treeViewMechModel").Nodes[0]);
             Mechanism mechanism = Compiled.Compile(c);
 
             Selection.SelectedObjects.Clear();
@@ -329,13 +271,13 @@ namespace MechanismModeler.Tests
             Assert.NotSame(c, m);
             Assert.Equal(string.Format(R.MECHANISM, R.MODIFY), window.Caption);
             Assert.Equal("Modeling", UIEnvironment.ActiveRibbonTab.Id);
-            Assert.Equal(tree, Dump(Compiled.Get<TreeView>(m, "treeViewMechModel").Nodes[0]));
-            Assert.Equal((int)MechanismType.Device, Compiled.Get<ComboBox>(m, "comboBoxMechanismType").SelectedIndex);
+            Assert.Equal(tree, Dump(Host.Get<TreeView>(m, "treeViewMechModel").Nodes[0]));
+            Assert.Equal((int)MechanismType.Device, Host.Get<ComboBox>(m, "comboBoxMechanismType").SelectedIndex);
             AssertLinksHoldStationCopies(m, mechanism);
             // Compile stays off until something changes, and the rebuilt tree is complete.
-            Button compile = Compiled.Get<Button>(m, "btnCompile");
+            Button compile = Host.Get<Button>(m, "btnCompile");
             Assert.False(compile.Enabled);
-            Compiled.Get<TextBox>(m, "textBoxMechanismName").Text = "Dev2";
+            Host.Get<TextBox>(m, "textBoxMechanismName").Text = "Dev2";
             Assert.True(compile.Enabled);
             window.Close();
         }
@@ -352,10 +294,10 @@ namespace MechanismModeler.Tests
 
             CommandBarButton.FromID("ModifyMechanism").Execute();
             MechanismModelerControl m = Compiled.Window();
-            Assert.True(Compiled.Get<SplitContainer>(m, "splitContainerMech").Panel1Collapsed);
-            Assert.False(Compiled.Get<SplitContainer>(m, "splitContainerMech").Panel2Collapsed);
-            Assert.Empty(Compiled.Group(m, Compiled.Links).Nodes);
-            Assert.False(Compiled.Get<Button>(m, "btnCompile").Enabled);
+            Assert.True(Host.Get<SplitContainer>(m, "splitContainerMech").Panel1Collapsed);
+            Assert.False(Host.Get<SplitContainer>(m, "splitContainerMech").Panel2Collapsed);
+            Assert.Empty(Host.Group(m, Compiled.Links).Nodes);
+            Assert.False(Host.Get<Button>(m, "btnCompile").Enabled);
 
             // The tool now hangs on the robot's last link: the robot is not rebuilt.
             Station.ActiveStation.Attachments.Add(new Attachment(robot.GraphicComponents.Last(), tool));
@@ -374,8 +316,8 @@ namespace MechanismModeler.Tests
             }
             m = Compiled.Window();
             Assert.Contains(R.MECHANISM_ATTACHMENT, log);
-            Assert.True(Compiled.Get<SplitContainer>(m, "splitContainerMech").Panel1Collapsed);
-            Assert.Empty(Compiled.Group(m, Compiled.Links).Nodes);
+            Assert.True(Host.Get<SplitContainer>(m, "splitContainerMech").Panel1Collapsed);
+            Assert.Empty(Host.Group(m, Compiled.Links).Nodes);
             UIEnvironment.Windows["MechanismModeler"].Close();
         }
     }

@@ -18,11 +18,6 @@ namespace MechanismModeler.Tests
     /// </summary>
     public class CreateToolTests
     {
-        static T F<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         /// <summary>Runs the host's Create Tool command and returns the wizard it shows.</summary>
         static WizardForm OpenWizard()
         {
@@ -33,7 +28,7 @@ namespace MechanismModeler.Tests
 
         static AdvancedWizard Wizard(WizardForm form)
         {
-            return F<AdvancedWizard>(form, "advancedWizard1");
+            return Host.Get<AdvancedWizard>(form, "advancedWizard1");
         }
 
         /// <summary>
@@ -83,20 +78,20 @@ namespace MechanismModeler.Tests
             try
             {
                 AdvancedWizard wizard = Wizard(form);
-                F<TextBox>(form, "textBoxToolName").Text = "MyTool";
-                F<NumericTextBox>(form, "numericTextBoxMass").Value = 2;
-                F<PositionControl>(form, "positionControlCOG").Value = new Vector3(0, 0, 0.05);
-                F<InertiaControl>(form, "inertiaControl1").Value = new Vector3(0.01, 0.02, 0.03);
+                Host.Get<TextBox>(form, "textBoxToolName").Text = "MyTool";
+                Host.Get<NumericTextBox>(form, "numericTextBoxMass").Value = 2;
+                Host.Get<PositionControl>(form, "positionControlCOG").Value = new Vector3(0, 0, 0.05);
+                Host.Get<InertiaControl>(form, "inertiaControl1").Value = new Vector3(0.01, 0.02, 0.03);
                 wizard.buttonNext.PerformClick();
 
-                TextBox tcpName = F<TextBox>(form, "textBoxTCPName");
+                TextBox tcpName = Host.Get<TextBox>(form, "textBoxTCPName");
                 Assert.Equal("MyTool", tcpName.Text);
-                F<PositionControl>(form, "positionControlTCPPos").Value = new Vector3(0, 0, 0.2);
-                F<OrientationControl>(form, "orientationControlTCPOrientation").Value = new Vector3(0, 0.5, 0);
-                F<Button>(form, "buttonAddTCP").PerformClick();
+                Host.Get<PositionControl>(form, "positionControlTCPPos").Value = new Vector3(0, 0, 0.2);
+                Host.Get<OrientationControl>(form, "orientationControlTCPOrientation").Value = new Vector3(0, 0.5, 0);
+                Host.Get<Button>(form, "buttonAddTCP").PerformClick();
                 tcpName.Text = "tcp2";
-                F<PositionControl>(form, "positionControlTCPPos").Value = new Vector3(0.1, 0, 0.1);
-                F<Button>(form, "buttonAddTCP").PerformClick();
+                Host.Get<PositionControl>(form, "positionControlTCPPos").Value = new Vector3(0.1, 0, 0.1);
+                Host.Get<Button>(form, "buttonAddTCP").PerformClick();
                 Assert.True(wizard.buttonFinish.Visible && wizard.buttonFinish.Enabled);
                 wizard.buttonFinish.PerformClick();
 
@@ -134,8 +129,8 @@ namespace MechanismModeler.Tests
             try
             {
                 AdvancedWizard wizard = Wizard(form);
-                TextBox name = F<TextBox>(form, "textBoxToolName");
-                NumericTextBox mass = F<NumericTextBox>(form, "numericTextBoxMass");
+                TextBox name = Host.Get<TextBox>(form, "textBoxToolName");
+                NumericTextBox mass = Host.Get<NumericTextBox>(form, "numericTextBoxMass");
                 Assert.False(wizard.buttonNext.Enabled);
                 name.Text = "Gun";
                 Assert.True(wizard.buttonNext.Enabled);
@@ -148,14 +143,14 @@ namespace MechanismModeler.Tests
                 name.Text = "Gun";
 
                 // Attached parts are left out; the first free one is preselected.
-                ComboBox parts = F<ComboBox>(form, "comboBoxExistingParts");
+                ComboBox parts = Host.Get<ComboBox>(form, "comboBoxExistingParts");
                 Assert.Equal(new object[] { "Gripper", "Group1" }, parts.Items.Cast<object>());
                 Assert.Equal("Gripper", parts.Text);
                 Assert.False(parts.Enabled);
-                F<RadioButton>(form, "radioButtonUseExisting").Checked = true;
+                Host.Get<RadioButton>(form, "radioButtonUseExisting").Checked = true;
                 Assert.True(parts.Enabled);
                 wizard.buttonNext.PerformClick();
-                F<Button>(form, "buttonAddTCP").PerformClick();
+                Host.Get<Button>(form, "buttonAddTCP").PerformClick();
 
                 // A failed construction (the part went away) is rewound and keeps the wizard open.
                 station.GraphicComponents.Remove(gripper, false);
@@ -185,7 +180,7 @@ namespace MechanismModeler.Tests
             form = OpenWizard();
             try
             {
-                Assert.False(F<RadioButton>(form, "radioButtonUseExisting").Enabled);
+                Assert.False(Host.Get<RadioButton>(form, "radioButtonUseExisting").Enabled);
                 Host.OpenStation("Base");
                 Assert.True(form.IsDisposed);
             }
@@ -206,15 +201,15 @@ namespace MechanismModeler.Tests
             try
             {
                 AdvancedWizard wizard = Wizard(form);
-                F<TextBox>(form, "textBoxToolName").Text = "Gun";
+                Host.Get<TextBox>(form, "textBoxToolName").Text = "Gun";
                 wizard.buttonNext.PerformClick();
-                TextBox name = F<TextBox>(form, "textBoxTCPName");
-                PositionControl position = F<PositionControl>(form, "positionControlTCPPos");
-                OrientationControl orientation = F<OrientationControl>(form, "orientationControlTCPOrientation");
-                Button add = F<Button>(form, "buttonAddTCP");
-                Button edit = F<Button>(form, "buttonEditApplyTCP");
-                Button delete = F<Button>(form, "buttonDeleteTCP");
-                ListBox list = F<ListBox>(form, "listBoxTCPs");
+                TextBox name = Host.Get<TextBox>(form, "textBoxTCPName");
+                PositionControl position = Host.Get<PositionControl>(form, "positionControlTCPPos");
+                OrientationControl orientation = Host.Get<OrientationControl>(form, "orientationControlTCPOrientation");
+                Button add = Host.Get<Button>(form, "buttonAddTCP");
+                Button edit = Host.Get<Button>(form, "buttonEditApplyTCP");
+                Button delete = Host.Get<Button>(form, "buttonDeleteTCP");
+                ListBox list = Host.Get<ListBox>(form, "listBoxTCPs");
                 Application.DoEvents();
                 Assert.False(wizard.buttonFinish.Enabled);
                 name.Text = "";
@@ -242,7 +237,7 @@ namespace MechanismModeler.Tests
                 shown = ClickAnswering(add, DialogResult.No);
                 Assert.Contains(MechanismModelerResource.TOOL_MESSBOX_HEADER1, shown);
                 Assert.Contains("tcp1", shown);
-                MyTCP stored = F<List<MyTCP>>(form, "m_tcpList").Single();
+                MyTCP stored = Host.Get<List<MyTCP>>(form, "m_tcpList").Single();
                 Assert.Equal(0.1, stored.Position.z);
                 ClickAnswering(add, DialogResult.Yes);
                 Assert.Equal(0.3, stored.Position.z);
@@ -262,14 +257,14 @@ namespace MechanismModeler.Tests
                 // Delete removes the selected one; with none left Finish is off again.
                 delete.PerformClick();
                 Assert.Equal(new object[] { "tcp2" }, list.Items.Cast<object>());
-                Assert.Equal("tcp2", F<List<MyTCP>>(form, "m_tcpList").Single().Name);
+                Assert.Equal("tcp2", Host.Get<List<MyTCP>>(form, "m_tcpList").Single().Name);
                 list.SelectedIndex = 0;
                 delete.PerformClick();
-                Assert.Empty(F<List<MyTCP>>(form, "m_tcpList"));
+                Assert.Empty(Host.Get<List<MyTCP>>(form, "m_tcpList"));
                 Assert.False(wizard.buttonFinish.Enabled || edit.Enabled || delete.Enabled);
 
                 // Picking a target, frame, work object or tool data fills the fields from its global matrix.
-                ObjectSelectionControl picker = F<ObjectSelectionControl>(form, "objectSelectionControl1");
+                ObjectSelectionControl picker = Host.Get<ObjectSelectionControl>(form, "objectSelectionControl1");
                 Matrix4 m = new Matrix4(new Vector3(0.1, 0.2, 0.3), new Vector3(0.3, -0.2, 0.1));
                 foreach (ProjectObject picked in new ProjectObject[] { new RsTarget("T", m), new Frame("F", m), new RsWorkObject("W", m), new RsToolData("D", m) })
                 {
@@ -283,7 +278,7 @@ namespace MechanismModeler.Tests
                 // Back keeps a typed TCP name; Help logs its topic; Cancel closes without a tool.
                 name.Text = "own";
                 wizard.buttonBack.PerformClick();
-                Assert.True(F<WizardPage>(form, "wizardPageToolInfo").Visible);
+                Assert.True(Host.Get<WizardPage>(form, "wizardPageToolInfo").Visible);
                 wizard.buttonNext.PerformClick();
                 Assert.Equal("own", name.Text);
                 wizard.buttonHelp.PerformClick();

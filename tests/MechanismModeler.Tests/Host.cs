@@ -1,8 +1,13 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using ABB.Robotics.Math;
 using ABB.Robotics.RobotStudio;
 using ABB.Robotics.RobotStudio.Environment;
 using ABB.Robotics.RobotStudio.Stations;
+using ABBInternal.GUISupport;
 using MechanismModeler;
 using Xunit;
 
@@ -93,6 +98,76 @@ namespace MechanismModeler.Tests
         internal static Limits Constant(double min, double max)
         {
             return new Limits { LimitType = LimitType.Constant, Min = min, Max = max };
+        }
+
+        /// <summary>A private field, looked up through the base types.</summary>
+        internal static T Get<T>(object owner, string name)
+        {
+            for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo field = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                if (field != null)
+                    return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(name);
+        }
+
+        /// <summary>Calls a private method, or reads a private property when no method has the name.</summary>
+        internal static object Call(object owner, string name, params object[] args)
+        {
+            try
+            {
+                MethodInfo method = owner.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                return method != null ? method.Invoke(owner, args)
+                    : owner.GetType().GetProperty(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            }
+            catch (TargetInvocationException e)
+            {
+                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
+            }
+        }
+
+        /// <summary>Runs the action with every question answered, and returns the texts asked or shown.</summary>
+        internal static List<string> Answered(Func<string, DialogResult> answer, Action action)
+        {
+            List<string> asked = new List<string>();
+            DialogStandIn.Answer = text => { asked.Add(text); return answer(text); };
+            try
+            {
+                action();
+            }
+            finally
+            {
+                DialogStandIn.Answer = null;
+            }
+            return asked;
+        }
+
+        internal static TreeView Tree(MechanismModelerControl c)
+        {
+            return Get<TreeView>(c, "treeViewMechModel");
+        }
+
+        internal static TreeNode Group(MechanismModelerControl c, int index)
+        {
+            return Tree(c).Nodes[0].Nodes[index];
+        }
+
+        /// <summary>
+        /// Closes a HolderForm holding the editor with OK, with the edited node (or none, for a new
+        /// one) selected, into the named FormClosed handler: what the HolderForm would do, had
+        /// its ContainedControl setter been able to run under Mono.
+        /// </summary>
+        internal static void Hand(MechanismModelerControl c, string handler, Control editor, TreeNode edited = null)
+        {
+            Tree(c).SelectedNode = edited;
+            using (HolderForm form = new HolderForm(false))
+            {
+                Get<Panel>(form, "panelControlContainer").Controls.Add(editor);
+                form.DialogResult = DialogResult.OK;
+                Call(c, handler, form, new FormClosedEventArgs(CloseReason.UserClosing));
+            }
         }
 
         internal static TreeNode Group(params TreeNode[] nodes)

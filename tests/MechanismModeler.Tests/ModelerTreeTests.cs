@@ -23,66 +23,12 @@ namespace MechanismModeler.Tests
     {
         const int Links = 0, Joints = 1, Frames = 2, Calibrations = 3, Dependencies = 4;
 
-        const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
-        static T F<T>(object owner, string name) => (T)owner.GetType().GetField(name, Private).GetValue(owner);
-
-        static T P<T>(object owner, string name) => (T)owner.GetType().GetProperty(name, Private).GetValue(owner);
-
-        static object Call(object owner, string name, params object[] args)
-        {
-            try
-            {
-                return owner.GetType().GetMethod(name, Private).Invoke(owner, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                throw;
-            }
-        }
-
-        static TreeView Tree(MechanismModelerControl c) => F<TreeView>(c, "treeViewMechModel");
-
-        static TreeNode Group(MechanismModelerControl c, int index) => Tree(c).Nodes[0].Nodes[index];
-
         static MechanismModelerControl Modeler(string name, params string[] parts)
         {
             Host.OpenStation(parts);
             MechanismModelerControl c = new MechanismModelerControl(null);
-            F<TextBox>(c, "textBoxMechanismName").Text = name;
+            Host.Get<TextBox>(c, "textBoxMechanismName").Text = name;
             return c;
-        }
-
-        /// <summary>
-        /// Closes a HolderForm holding the editor with OK, with the edited node (or none, for a new
-        /// one) selected, into the named FormClosed handler.
-        /// </summary>
-        static void Close(MechanismModelerControl c, string handler, Control editor, TreeNode edited = null)
-        {
-            Tree(c).SelectedNode = edited;
-            using (HolderForm form = new HolderForm(false))
-            {
-                F<Panel>(form, "panelControlContainer").Controls.Add(editor);
-                form.DialogResult = DialogResult.OK;
-                Call(c, handler, form, new FormClosedEventArgs(CloseReason.UserClosing));
-            }
-        }
-
-        /// <summary>Runs the action with every question answered, and returns the texts asked or shown.</summary>
-        static List<string> Answer(Func<string, DialogResult> answer, Action action)
-        {
-            List<string> asked = new List<string>();
-            DialogStandIn.Answer = text => { asked.Add(text); return answer(text); };
-            try
-            {
-                action();
-            }
-            finally
-            {
-                DialogStandIn.Answer = null;
-            }
-            return asked;
         }
 
         /// <summary>
@@ -98,35 +44,35 @@ namespace MechanismModeler.Tests
             box.SelectedItem = item;
         }
 
-        static LinkEditor NewLinkEditor(MechanismModelerControl c) => new LinkEditor((bool?)Call(c, "GetBaseLinkStatus", (object)null));
+        static LinkEditor NewLinkEditor(MechanismModelerControl c) => new LinkEditor((bool?)Host.Call(c, "GetBaseLinkStatus", (object)null));
 
         static LinkNode AddLink(MechanismModelerControl c, string name, bool baseLink, params string[] parts)
         {
             LinkEditor editor = NewLinkEditor(c);
             editor.SuggestedLinkName = name;
-            F<CheckBox>(editor, "checkBoxBaseLink").Checked = baseLink;
+            Host.Get<CheckBox>(editor, "checkBoxBaseLink").Checked = baseLink;
             foreach (string part in parts)
             {
-                Pick(F<ComboBox>(editor, "comboBoxComponents"), Host.Part(part));
-                F<Button>(editor, "buttonAddComponent").PerformClick();
+                Pick(Host.Get<ComboBox>(editor, "comboBoxComponents"), Host.Part(part));
+                Host.Get<Button>(editor, "buttonAddComponent").PerformClick();
             }
-            Close(c, "linkHolderForm_FormClosed", editor);
-            return (LinkNode)Group(c, Links).Nodes[name];
+            Host.Hand(c, "linkHolderForm_FormClosed", editor);
+            return (LinkNode)Host.Group(c, Links).Nodes[name];
         }
 
         /// <summary>What jointHolderForm_FormClosed does with a new joint (JointEditor cannot load here).</summary>
         static JointNode AddJoint(MechanismModelerControl c, string name, LinkNode parent, LinkNode child)
         {
             JointNode joint = Host.Joint(name, parent, child, new Vector3(0, 0, 0.2), new Vector3(0, 0, 0.4), Host.Constant(-1, 1));
-            joint.ContextMenuStrip = F<ContextMenuStrip>(c, "contextMenuStripEditRemove");
-            Group(c, Joints).Nodes.Add(joint);
-            Call(c, "UpdateParentChildLinkVerifier");
+            joint.ContextMenuStrip = Host.Get<ContextMenuStrip>(c, "contextMenuStripEditRemove");
+            Host.Group(c, Joints).Nodes.Add(joint);
+            Host.Call(c, "UpdateParentChildLinkVerifier");
             return joint;
         }
 
         static FrameEditor NewFrameEditor(MechanismModelerControl c, string name, bool tool)
         {
-            FrameEditor editor = new FrameEditor(P<LinkNode[]>(c, "AvailableLinks"), tool);
+            FrameEditor editor = new FrameEditor((LinkNode[])Host.Call(c, "AvailableLinks"), tool);
             editor.SuggestedFrameName = name;
             return editor;
         }
@@ -134,32 +80,32 @@ namespace MechanismModeler.Tests
         static FrameNode AddFrame(MechanismModelerControl c, string name, LinkNode link, Vector3 position)
         {
             FrameEditor editor = NewFrameEditor(c, name, false);
-            F<ComboBox>(editor, "comboBoxLinks").SelectedItem = link;
-            F<PositionControl>(editor, "positionControlPosition").Value = position;
-            Close(c, "frameHolderForm_FormClosed", editor);
-            return (FrameNode)Group(c, Frames).Nodes[name];
+            Host.Get<ComboBox>(editor, "comboBoxLinks").SelectedItem = link;
+            Host.Get<PositionControl>(editor, "positionControlPosition").Value = position;
+            Host.Hand(c, "frameHolderForm_FormClosed", editor);
+            return (FrameNode)Host.Group(c, Frames).Nodes[name];
         }
 
         static CalibrationNode AddCalibration(MechanismModelerControl c, JointNode joint, Vector3 position)
         {
-            CalibrationEditor editor = new CalibrationEditor(P<JointNode[]>(c, "AvailableJoints"));
-            Pick(F<ComboBox>(editor, "comboBoxJoints"), joint);
-            F<PositionControl>(editor, "positionControlPosition").Value = position;
-            Close(c, "calibrationHolderForm_FormClosed", editor);
-            return (CalibrationNode)Group(c, Calibrations).Nodes[joint.Name];
+            CalibrationEditor editor = new CalibrationEditor((JointNode[])Host.Call(c, "AvailableJoints"));
+            Pick(Host.Get<ComboBox>(editor, "comboBoxJoints"), joint);
+            Host.Get<PositionControl>(editor, "positionControlPosition").Value = position;
+            Host.Hand(c, "calibrationHolderForm_FormClosed", editor);
+            return (CalibrationNode)Host.Group(c, Calibrations).Nodes[joint.Name];
         }
 
         static DependencyEditor NewDependencyEditor(MechanismModelerControl c, JointNode joint)
         {
-            DependencyEditor editor = new DependencyEditor(P<JointNode[]>(c, "AvailableJoints"));
-            Pick(F<ComboBox>(editor, "comboBoxJoint"), joint);
+            DependencyEditor editor = new DependencyEditor((JointNode[])Host.Call(c, "AvailableJoints"));
+            Pick(Host.Get<ComboBox>(editor, "comboBoxJoint"), joint);
             return editor;
         }
 
         static void Formula(DependencyEditor editor, string formula)
         {
-            F<RadioButton>(editor, "radioButtonFormula").Checked = true;
-            F<TextBox>(editor, "textBoxFormula").Text = formula;
+            Host.Get<RadioButton>(editor, "radioButtonFormula").Checked = true;
+            Host.Get<TextBox>(editor, "textBoxFormula").Text = formula;
         }
 
         static void AssertIcon(TreeNode group, bool ok)
@@ -177,28 +123,28 @@ namespace MechanismModeler.Tests
                 Station.ActiveStation.GraphicComponents.Add(group);
                 LinkEditor editor = NewLinkEditor(c);
                 editor.SuggestedLinkName = MechanismModelerHelper.CreateSuggestedName(typeof(LinkNode));
-                ComboBox parts = F<ComboBox>(editor, "comboBoxComponents");
+                ComboBox parts = Host.Get<ComboBox>(editor, "comboBoxComponents");
                 Assert.Subset(new HashSet<object>(parts.Items.Cast<object>()), new HashSet<object> { Host.Part("Base"), Host.Part("Arm"), group });
-                CheckBox baseLink = F<CheckBox>(editor, "checkBoxBaseLink");
+                CheckBox baseLink = Host.Get<CheckBox>(editor, "checkBoxBaseLink");
                 Assert.True(baseLink.Enabled);
                 baseLink.Checked = true;
                 Pick(parts, Host.Part("Base"));
-                F<Button>(editor, "buttonAddComponent").PerformClick();
+                Host.Get<Button>(editor, "buttonAddComponent").PerformClick();
                 Assert.True(editor.CanBeFinalized);
-                Close(c, "linkHolderForm_FormClosed", editor);
+                Host.Hand(c, "linkHolderForm_FormClosed", editor);
 
-                LinkNode link = (LinkNode)Group(c, Links).Nodes["Link1"];
+                LinkNode link = (LinkNode)Host.Group(c, Links).Nodes["Link1"];
                 Assert.True(link.BaseLink);
                 Assert.Equal(new GraphicComponent[] { Host.Part("Base") }, link.Components);
                 Assert.Equal("Link2", MechanismModelerHelper.CreateSuggestedName(typeof(LinkNode)));
                 // A base link now exists, so the next link cannot be one.
                 using (LinkEditor next = NewLinkEditor(c))
-                    Assert.False(F<CheckBox>(next, "checkBoxBaseLink").Enabled);
+                    Assert.False(Host.Get<CheckBox>(next, "checkBoxBaseLink").Enabled);
 
                 Assert.False(Host.Part("Base").IsHighlighted);
-                Tree(c).SelectedNode = link;
+                Host.Tree(c).SelectedNode = link;
                 Assert.True(Host.Part("Base").IsHighlighted);
-                Tree(c).SelectedNode = Group(c, Joints);
+                Host.Tree(c).SelectedNode = Host.Group(c, Joints);
                 Assert.False(Host.Part("Base").IsHighlighted);
             }
         }
@@ -210,16 +156,16 @@ namespace MechanismModeler.Tests
             {
                 AddLink(c, "L1", true, "Base");
                 LinkEditor editor = NewLinkEditor(c);
-                ComboBox parts = F<ComboBox>(editor, "comboBoxComponents");
-                Button add = F<Button>(editor, "buttonAddComponent");
+                ComboBox parts = Host.Get<ComboBox>(editor, "comboBoxComponents");
+                Button add = Host.Get<Button>(editor, "buttonAddComponent");
                 Pick(parts, Host.Part("Base"));
-                Assert.Equal(new[] { R.LINKS_COMPONENT_TAKEN }, Answer(t => DialogResult.OK, add.PerformClick));
-                Assert.Empty(F<ListView>(editor, "listViewComponents").Items);
+                Assert.Equal(new[] { R.LINKS_COMPONENT_TAKEN }, Host.Answered(t => DialogResult.OK, add.PerformClick));
+                Assert.Empty(Host.Get<ListView>(editor, "listViewComponents").Items);
                 Pick(parts, Host.Part("Arm"));
                 add.PerformClick();
 
-                TextBox name = F<TextBox>(editor, "textBoxLinkName");
-                ErrorProvider errors = F<ErrorProvider>(editor, "errorProviderLink");
+                TextBox name = Host.Get<TextBox>(editor, "textBoxLinkName");
+                ErrorProvider errors = Host.Get<ErrorProvider>(editor, "errorProviderLink");
                 foreach (string bad in new[] { "", "2Arm", "Arm link" })
                 {
                     name.Text = bad;
@@ -233,24 +179,24 @@ namespace MechanismModeler.Tests
                 Assert.True(editor.CanBeFinalized);
 
                 // The chosen part is placed relative to the UCS.
-                F<ListView>(editor, "listViewComponents").Items[0].Selected = true;
-                PositionControl position = F<PositionControl>(editor, "positionControlComponent");
+                Host.Get<ListView>(editor, "listViewComponents").Items[0].Selected = true;
+                PositionControl position = Host.Get<PositionControl>(editor, "positionControlComponent");
                 Assert.True(position.Value.AlmostEquals(Host.Part("Arm").Transform.GlobalMatrix.Translation));
                 position.Value = new Vector3(0.5, 0, 0.3);
-                F<Button>(editor, "buttonApplyComponent").PerformClick();
+                Host.Get<Button>(editor, "buttonApplyComponent").PerformClick();
                 Assert.True(Host.Part("Arm").Transform.GlobalMatrix.Translation.AlmostEquals(new Vector3(0.5, 0, 0.3)));
-                Close(c, "linkHolderForm_FormClosed", editor);
+                Host.Hand(c, "linkHolderForm_FormClosed", editor);
 
                 // An edit renames the link where its joints show it.
-                LinkNode arm = (LinkNode)Group(c, Links).Nodes["L2"];
-                JointNode joint = AddJoint(c, "J1", (LinkNode)Group(c, Links).Nodes["L1"], arm);
-                LinkEditor edit = new LinkEditor((bool?)Call(c, "GetBaseLinkStatus", arm));
+                LinkNode arm = (LinkNode)Host.Group(c, Links).Nodes["L2"];
+                JointNode joint = AddJoint(c, "J1", (LinkNode)Host.Group(c, Links).Nodes["L1"], arm);
+                LinkEditor edit = new LinkEditor((bool?)Host.Call(c, "GetBaseLinkStatus", arm));
                 edit.Link = arm;
-                F<TextBox>(edit, "textBoxLinkName").Text = "Arm2";
+                Host.Get<TextBox>(edit, "textBoxLinkName").Text = "Arm2";
                 Assert.True(edit.CanBeFinalized);
-                Close(c, "linkHolderForm_FormClosed", edit, arm);
-                Assert.Equal(2, Group(c, Links).Nodes.Count);
-                Assert.Same(arm, Group(c, Links).Nodes["Arm2"]);
+                Host.Hand(c, "linkHolderForm_FormClosed", edit, arm);
+                Assert.Equal(2, Host.Group(c, Links).Nodes.Count);
+                Assert.Same(arm, Host.Group(c, Links).Nodes["Arm2"]);
                 Assert.Equal("Arm2", joint.Nodes[1].Name);
             }
         }
@@ -262,16 +208,16 @@ namespace MechanismModeler.Tests
             {
                 LinkNode first = AddLink(c, "L1", false, "Base");
                 AddLink(c, "L2", false, "Arm");
-                AssertIcon(Group(c, Links), false);
-                ContextMenuStrip menu = F<ContextMenuStrip>(c, "contextMenuStripEditRemove");
-                ToolStripMenuItem setAsBase = F<ToolStripMenuItem>(c, "setAsBaseLinkToolStripMenuItem");
-                Tree(c).SelectedNode = first;
-                Call(c, "contextMenuStripEditRemove_Opening", menu, new CancelEventArgs());
+                AssertIcon(Host.Group(c, Links), false);
+                ContextMenuStrip menu = Host.Get<ContextMenuStrip>(c, "contextMenuStripEditRemove");
+                ToolStripMenuItem setAsBase = Host.Get<ToolStripMenuItem>(c, "setAsBaseLinkToolStripMenuItem");
+                Host.Tree(c).SelectedNode = first;
+                Host.Call(c, "contextMenuStripEditRemove_Opening", menu, new CancelEventArgs());
                 Assert.True(setAsBase.Available);
                 setAsBase.PerformClick();
                 Assert.True(first.BaseLink);
-                AssertIcon(Group(c, Links), true);
-                Call(c, "contextMenuStripEditRemove_Opening", menu, new CancelEventArgs());
+                AssertIcon(Host.Group(c, Links), true);
+                Host.Call(c, "contextMenuStripEditRemove_Opening", menu, new CancelEventArgs());
                 Assert.False(setAsBase.Available);
             }
         }
@@ -285,9 +231,9 @@ namespace MechanismModeler.Tests
                 string[] refused = { string.Format(R.ADD_FRAME_ERROR, R.FRAME_NAME), R.ERROR_NO_JOINT, R.TWO_JOINTS_FOR_DEPENDENCY };
                 for (int group = Frames; group <= Dependencies; group++)
                 {
-                    Tree(c).SelectedNode = Group(c, group);
+                    Host.Tree(c).SelectedNode = Host.Group(c, group);
                     Assert.Equal(new[] { refused[group - Frames] },
-                        Answer(t => DialogResult.OK, F<ToolStripMenuItem>(c, "addToolStripMenuItem").PerformClick));
+                        Host.Answered(t => DialogResult.OK, Host.Get<ToolStripMenuItem>(c, "addToolStripMenuItem").PerformClick));
                 }
             }
         }
@@ -301,12 +247,12 @@ namespace MechanismModeler.Tests
                 LinkNode arm = AddLink(c, "L2", false, "Arm");
                 JointNode joint = AddJoint(c, "J1", baseLink, arm);
                 FrameEditor editor = NewFrameEditor(c, MechanismModelerHelper.CreateSuggestedName(typeof(FrameNode)), false);
-                F<PositionControl>(editor, "positionControlPosition").Value = new Vector3(0.3, 0, 0.4);
-                F<OrientationControl>(editor, "orientationControlOrientation").Value = new Vector3(0, 0.5, 0);
+                Host.Get<PositionControl>(editor, "positionControlPosition").Value = new Vector3(0.3, 0, 0.4);
+                Host.Get<OrientationControl>(editor, "orientationControlOrientation").Value = new Vector3(0, 0.5, 0);
                 Assert.True(editor.CanBeFinalized);
-                Close(c, "frameHolderForm_FormClosed", editor);
+                Host.Hand(c, "frameHolderForm_FormClosed", editor);
 
-                FrameNode frame = (FrameNode)Group(c, Frames).Nodes["Mech_1"];
+                FrameNode frame = (FrameNode)Host.Group(c, Frames).Nodes["Mech_1"];
                 Assert.Same(arm, frame.Link);
                 Assert.False(frame.IsTool);
                 Assert.True(frame.Transform.Translation.AlmostEquals(new Vector3(0.3, 0, 0.4)));
@@ -314,16 +260,16 @@ namespace MechanismModeler.Tests
 
                 IList<TemporaryGraphic> drawn = GraphicControl.ActiveGraphicControl.TemporaryGraphics.Items;
                 int count = drawn.Count;
-                Tree(c).SelectedNode = frame;
+                Host.Tree(c).SelectedNode = frame;
                 Assert.Equal(count + 1, drawn.Count);
                 Assert.Equal(TemporaryGraphicKind.Frame, drawn.Last().Kind);
                 Assert.True(drawn.Last().Frame.Translation.AlmostEquals(new Vector3(0.3, 0, 0.4)));
-                Tree(c).SelectedNode = joint;
+                Host.Tree(c).SelectedNode = joint;
                 Assert.Equal(count + 1, drawn.Count);
                 Assert.Equal(TemporaryGraphicKind.Line, drawn.Last().Kind);
                 Assert.Equal(0, drawn.Last().From.x, 6);
                 Assert.True(drawn.Last().To.z > 0.4);
-                Tree(c).SelectedNode = Group(c, Frames);
+                Host.Tree(c).SelectedNode = Host.Group(c, Frames);
                 Assert.Equal(count, drawn.Count);
             }
         }
@@ -338,27 +284,27 @@ namespace MechanismModeler.Tests
                 Station.ActiveStation.Targets.Add(target);
                 using (FrameEditor editor = NewFrameEditor(c, "F1", false))
                 {
-                    F<CheckBox>(editor, "checkBoxTargetValues").Checked = true;
+                    Host.Get<CheckBox>(editor, "checkBoxTargetValues").Checked = true;
                     Assert.False(editor.CanBeFinalized);
-                    F<ObjectSelectionControl>(editor, "objectSelectionControlFrame").SelectedObject = target;
+                    Host.Get<ObjectSelectionControl>(editor, "objectSelectionControlFrame").SelectedObject = target;
                     Assert.True(editor.CanBeFinalized);
                     Assert.True(editor.Frame.Transform.Translation.AlmostEquals(new Vector3(1, 2, 3)));
                 }
                 using (FrameEditor editor = NewFrameEditor(c, "F2", false))
                 {
                     editor.Frame = new FrameNode("KinematicBaseFrame") { IsKinematicBaseFrame = true };
-                    Assert.False(F<ComboBox>(editor, "comboBoxLinks").Enabled);
+                    Assert.False(Host.Get<ComboBox>(editor, "comboBoxLinks").Enabled);
                     Assert.True(editor.CanBeFinalized);
                     Assert.Null(editor.Frame.Link);
                 }
 
-                F<ComboBox>(c, "comboBoxMechanismType").SelectedIndex = 1;
+                Host.Get<ComboBox>(c, "comboBoxMechanismType").SelectedIndex = 1;
                 FrameEditor tool = NewFrameEditor(c, new string('T', 33), true);
-                TextBox name = F<TextBox>(tool, "textBoxFrameName");
-                NumericTextBox mass = F<NumericTextBox>(tool, "numericTextBoxMass");
-                PositionControl centre = F<PositionControl>(tool, "positionControlCenterOfGravity");
+                TextBox name = Host.Get<TextBox>(tool, "textBoxFrameName");
+                NumericTextBox mass = Host.Get<NumericTextBox>(tool, "numericTextBoxMass");
+                PositionControl centre = Host.Get<PositionControl>(tool, "positionControlCenterOfGravity");
                 Assert.False(tool.CanBeFinalized);
-                Assert.Equal(R.TOOL_DATA_RAPID_ERROR, F<ErrorProvider>(tool, "errorProviderFrame").GetError(name));
+                Assert.Equal(R.TOOL_DATA_RAPID_ERROR, Host.Get<ErrorProvider>(tool, "errorProviderFrame").GetError(name));
                 name.Text = "Tool1";
                 mass.Value = 2;
                 Assert.False(tool.CanBeFinalized);
@@ -367,15 +313,15 @@ namespace MechanismModeler.Tests
                 mass.Value = 0;
                 Assert.False(tool.CanBeFinalized);
                 mass.Value = 2;
-                F<InertiaControl>(tool, "inertiaControlMomentOfInertia").Value = new Vector3(0.1, 0.2, 0.3);
-                Close(c, "frameHolderForm_FormClosed", tool);
+                Host.Get<InertiaControl>(tool, "inertiaControlMomentOfInertia").Value = new Vector3(0.1, 0.2, 0.3);
+                Host.Hand(c, "frameHolderForm_FormClosed", tool);
 
-                FrameNode frame = (FrameNode)Group(c, Frames).Nodes["Tool1"];
+                FrameNode frame = (FrameNode)Host.Group(c, Frames).Nodes["Tool1"];
                 Assert.True(frame.IsTool);
                 Assert.Equal(2, frame.Mass);
                 Assert.True(frame.CenterOfGravity.AlmostEquals(new Vector3(0, 0, 0.05)));
                 Assert.True(frame.Inertia.AlmostEquals(new Vector3(0.1, 0.2, 0.3)));
-                AssertIcon(Group(c, Frames), true);
+                AssertIcon(Host.Group(c, Frames), true);
             }
         }
 
@@ -385,30 +331,30 @@ namespace MechanismModeler.Tests
             using (MechanismModelerControl c = Modeler("Mech", "Base", "Arm"))
             {
                 JointNode joint = AddJoint(c, "J1", AddLink(c, "L1", true, "Base"), AddLink(c, "L2", false, "Arm"));
-                CalibrationEditor editor = new CalibrationEditor(P<JointNode[]>(c, "AvailableJoints"));
+                CalibrationEditor editor = new CalibrationEditor((JointNode[])Host.Call(c, "AvailableJoints"));
                 Assert.False(editor.CanBeFinalized);
-                Pick(F<ComboBox>(editor, "comboBoxJoints"), joint);
-                F<PositionControl>(editor, "positionControlPosition").Value = new Vector3(0, 0, 0.2);
+                Pick(Host.Get<ComboBox>(editor, "comboBoxJoints"), joint);
+                Host.Get<PositionControl>(editor, "positionControlPosition").Value = new Vector3(0, 0, 0.2);
                 Assert.True(editor.CanBeFinalized);
-                Close(c, "calibrationHolderForm_FormClosed", editor);
+                Host.Hand(c, "calibrationHolderForm_FormClosed", editor);
 
-                CalibrationNode calibration = (CalibrationNode)Group(c, Calibrations).Nodes["J1"];
+                CalibrationNode calibration = (CalibrationNode)Host.Group(c, Calibrations).Nodes["J1"];
                 Assert.Same(joint, calibration.Joint);
                 Assert.True(calibration.Transform.Translation.AlmostEquals(new Vector3(0, 0, 0.2)));
 
-                using (CalibrationEditor again = new CalibrationEditor(P<JointNode[]>(c, "AvailableJoints")))
+                using (CalibrationEditor again = new CalibrationEditor((JointNode[])Host.Call(c, "AvailableJoints")))
                 {
-                    ComboBox joints = F<ComboBox>(again, "comboBoxJoints");
+                    ComboBox joints = Host.Get<ComboBox>(again, "comboBoxJoints");
                     Pick(joints, joint);
                     Assert.False(again.CanBeFinalized);
-                    Assert.Equal(R.CALIBRATION_JOINT_TAKEN_ERROR, F<ErrorProvider>(again, "errorProviderCalibration").GetError(joints));
+                    Assert.Equal(R.CALIBRATION_JOINT_TAKEN_ERROR, Host.Get<ErrorProvider>(again, "errorProviderCalibration").GetError(joints));
                 }
-                CalibrationEditor edit = new CalibrationEditor(P<JointNode[]>(c, "AvailableJoints"));
+                CalibrationEditor edit = new CalibrationEditor((JointNode[])Host.Call(c, "AvailableJoints"));
                 edit.Calibration = calibration;
                 Assert.True(edit.CanBeFinalized);
-                F<PositionControl>(edit, "positionControlPosition").Value = new Vector3(0, 0, 0.3);
-                Close(c, "calibrationHolderForm_FormClosed", edit, calibration);
-                Assert.Equal(1, Group(c, Calibrations).Nodes.Count);
+                Host.Get<PositionControl>(edit, "positionControlPosition").Value = new Vector3(0, 0, 0.3);
+                Host.Hand(c, "calibrationHolderForm_FormClosed", edit, calibration);
+                Assert.Equal(1, Host.Group(c, Calibrations).Nodes.Count);
                 Assert.True(calibration.Transform.Translation.AlmostEquals(new Vector3(0, 0, 0.3)));
             }
         }
@@ -422,32 +368,32 @@ namespace MechanismModeler.Tests
                 JointNode first = AddJoint(c, "J1", AddLink(c, "L1", true, "Base"), arm);
                 JointNode second = AddJoint(c, "J2", arm, AddLink(c, "L3", false, "Gripper"));
                 DependencyEditor editor = NewDependencyEditor(c, second);
-                ComboBox lead = F<ComboBox>(editor, "comboBoxLeadJoint");
+                ComboBox lead = Host.Get<ComboBox>(editor, "comboBoxLeadJoint");
                 Pick(lead, second);
                 Assert.False(editor.CanBeFinalized);
-                Assert.Equal(R.DEPENDENCY_SAME_JOINTS_ERROR, F<ErrorProvider>(editor, "errorProviderDependency").GetError(lead));
+                Assert.Equal(R.DEPENDENCY_SAME_JOINTS_ERROR, Host.Get<ErrorProvider>(editor, "errorProviderDependency").GetError(lead));
                 Pick(lead, first);
                 Assert.False(editor.CanBeFinalized);
-                F<NumericUpDown>(editor, "numericUpDownFactor").Value = 0.5m;
+                Host.Get<NumericUpDown>(editor, "numericUpDownFactor").Value = 0.5m;
                 Assert.True(editor.CanBeFinalized);
-                Close(c, "dependencyHolderForm_FormClosed", editor);
+                Host.Hand(c, "dependencyHolderForm_FormClosed", editor);
 
-                DependencyNode dependency = (DependencyNode)Group(c, Dependencies).Nodes["J2"];
+                DependencyNode dependency = (DependencyNode)Host.Group(c, Dependencies).Nodes["J2"];
                 Assert.Same(second, dependency.Joint);
                 Assert.Same(first, dependency.LeadJoint);
                 Assert.Equal(0.5, dependency.Factor);
                 Assert.Equal(LimitType.Constant, dependency.DependencyType);
 
-                DependencyEditor edit = new DependencyEditor(P<JointNode[]>(c, "AvailableJoints"));
+                DependencyEditor edit = new DependencyEditor((JointNode[])Host.Call(c, "AvailableJoints"));
                 edit.Dependency = dependency;
                 Formula(edit, "2*J1+sin(J1)");
                 Assert.True(edit.CanBeFinalized);
-                Close(c, "dependencyHolderForm_FormClosed", edit, dependency);
-                Assert.Equal(1, Group(c, Dependencies).Nodes.Count);
+                Host.Hand(c, "dependencyHolderForm_FormClosed", edit, dependency);
+                Assert.Equal(1, Host.Group(c, Dependencies).Nodes.Count);
                 Assert.Equal(LimitType.Variable, dependency.DependencyType);
                 Assert.Equal("2*J1+sin(J1)", dependency.Function);
                 Assert.Null(dependency.LeadJoint);
-                AssertIcon(Group(c, Dependencies), true);
+                AssertIcon(Host.Group(c, Dependencies), true);
             }
         }
 
@@ -462,15 +408,15 @@ namespace MechanismModeler.Tests
                 DependencyEditor editor = NewDependencyEditor(c, second);
                 Formula(editor, "2*J3+(");
                 Assert.True(editor.CanBeFinalized);
-                HolderForm before = F<HolderForm>(c, "_holderForm");
+                HolderForm before = Host.Get<HolderForm>(c, "_holderForm");
                 Exception reopening = null;
-                Assert.Equal(new[] { R.DEPENDENCY_ERROR_FORMULA }, Answer(t => DialogResult.OK, () =>
-                    reopening = Record.Exception(() => Close(c, "dependencyHolderForm_FormClosed", editor))));
-                Assert.Empty(Group(c, Dependencies).Nodes);
+                Assert.Equal(new[] { R.DEPENDENCY_ERROR_FORMULA }, Host.Answered(t => DialogResult.OK, () =>
+                    reopening = Record.Exception(() => Host.Hand(c, "dependencyHolderForm_FormClosed", editor))));
+                Assert.Empty(Host.Group(c, Dependencies).Nodes);
                 // The editor reopens in a new HolderForm, whose setter stops at JointEditor under Mono.
                 Assert.True(reopening == null || reopening is TypeLoadException, reopening?.ToString());
-                Assert.NotSame(before, F<HolderForm>(c, "_holderForm"));
-                F<HolderForm>(c, "_holderForm").Dispose();
+                Assert.NotSame(before, Host.Get<HolderForm>(c, "_holderForm"));
+                Host.Get<HolderForm>(c, "_holderForm").Dispose();
             }
         }
 
@@ -486,19 +432,19 @@ namespace MechanismModeler.Tests
                 MechanismModelerControl c = (MechanismModelerControl)window.Control;
                 LinkNode link = AddLink(c, "L1", true, "Base");
                 CommandBarButton delete = CommandBarButton.FromID("EditDelete");
-                Tree(c).SelectedNode = Group(c, Links);
+                Host.Tree(c).SelectedNode = Host.Group(c, Links);
                 delete.UpdateUI();
                 Assert.False(delete.Enabled);
-                Tree(c).SelectedNode = link;
+                Host.Tree(c).SelectedNode = link;
                 delete.UpdateUI();
                 Assert.True(delete.Enabled);
-                Assert.Equal(new[] { R.REMOVE_NODE_QUESTION }, Answer(t => DialogResult.No, delete.Execute));
-                Assert.Same(link, Group(c, Links).FirstNode);
-                Answer(t => DialogResult.Yes, delete.Execute);
-                Assert.Empty(Group(c, Links).Nodes);
+                Assert.Equal(new[] { R.REMOVE_NODE_QUESTION }, Host.Answered(t => DialogResult.No, delete.Execute));
+                Assert.Same(link, Host.Group(c, Links).FirstNode);
+                Host.Answered(t => DialogResult.Yes, delete.Execute);
+                Assert.Empty(Host.Group(c, Links).Nodes);
                 // The base link went with it, so the next link may be the base link.
                 using (LinkEditor next = NewLinkEditor(c))
-                    Assert.True(F<CheckBox>(next, "checkBoxBaseLink").Enabled);
+                    Assert.True(Host.Get<CheckBox>(next, "checkBoxBaseLink").Enabled);
             }
             finally
             {
@@ -519,35 +465,35 @@ namespace MechanismModeler.Tests
                 CalibrationNode calibration = AddCalibration(c, second, new Vector3());
                 DependencyEditor editor = NewDependencyEditor(c, second);
                 Formula(editor, "J1");
-                Close(c, "dependencyHolderForm_FormClosed", editor);
-                DependencyNode dependency = (DependencyNode)Group(c, Dependencies).FirstNode;
+                Host.Hand(c, "dependencyHolderForm_FormClosed", editor);
+                DependencyNode dependency = (DependencyNode)Host.Group(c, Dependencies).FirstNode;
                 Func<string, DialogResult> yes = t => DialogResult.Yes;
                 Func<TreeNode, Func<string, DialogResult>, List<string>> remove = (node, answer) =>
                 {
-                    Tree(c).SelectedNode = node;
-                    return Answer(answer, c.RemoveNode);
+                    Host.Tree(c).SelectedNode = node;
+                    return Host.Answered(answer, c.RemoveNode);
                 };
 
                 Assert.Equal(new[] { R.REMOVE_NODE_QUESTION, R.LINK_REMOVE_ERROR_JOINT }, remove(arm, yes));
-                Assert.Same(arm, Group(c, Links).FirstNode);
+                Assert.Same(arm, Host.Group(c, Links).FirstNode);
                 Assert.Equal(new[] { R.REMOVE_NODE_QUESTION, R.NO_REMOVE_JOINT_BASELINK }, remove(first, yes));
                 Assert.Equal(new[] { R.REMOVE_NODE_QUESTION, R.JOINT_REMOVE_DEPENDENCY_QUESTION },
                     remove(second, t => t == R.JOINT_REMOVE_DEPENDENCY_QUESTION ? DialogResult.No : DialogResult.Yes));
-                Assert.Equal(new TreeNode[] { first, second }, Group(c, Joints).Nodes.Cast<TreeNode>());
-                Assert.Same(dependency, Group(c, Dependencies).FirstNode);
+                Assert.Equal(new TreeNode[] { first, second }, Host.Group(c, Joints).Nodes.Cast<TreeNode>());
+                Assert.Same(dependency, Host.Group(c, Dependencies).FirstNode);
                 remove(second, yes);
-                Assert.Equal(new TreeNode[] { first }, Group(c, Joints).Nodes.Cast<TreeNode>());
-                Assert.Empty(Group(c, Dependencies).Nodes);
-                Assert.Empty(Group(c, Calibrations).Nodes);
+                Assert.Equal(new TreeNode[] { first }, Host.Group(c, Joints).Nodes.Cast<TreeNode>());
+                Assert.Empty(Host.Group(c, Dependencies).Nodes);
+                Assert.Empty(Host.Group(c, Calibrations).Nodes);
 
                 Assert.Equal(new[] { R.REMOVE_NODE_QUESTION, R.LINK_REMOVE_FRAME_QUESTION },
                     remove(gripper, t => t == R.LINK_REMOVE_FRAME_QUESTION ? DialogResult.No : DialogResult.Yes));
-                Assert.Same(frame, Group(c, Frames).FirstNode);
+                Assert.Same(frame, Host.Group(c, Frames).FirstNode);
                 remove(gripper, yes);
-                Assert.Null(Group(c, Links).Nodes["L3"]);
-                Assert.Empty(Group(c, Frames).Nodes);
+                Assert.Null(Host.Group(c, Links).Nodes["L3"]);
+                Assert.Empty(Host.Group(c, Frames).Nodes);
                 remove(first, yes);
-                Assert.Empty(Group(c, Joints).Nodes);
+                Assert.Empty(Host.Group(c, Joints).Nodes);
             }
         }
 
@@ -556,11 +502,11 @@ namespace MechanismModeler.Tests
         {
             using (MechanismModelerControl c = Modeler("", "Base", "Arm", "Gripper"))
             {
-                Button compile = F<Button>(c, "btnCompile");
-                ComboBox type = F<ComboBox>(c, "comboBoxMechanismType");
+                Button compile = Host.Get<Button>(c, "btnCompile");
+                ComboBox type = Host.Get<ComboBox>(c, "comboBoxMechanismType");
                 for (int i = 0; i < 4; i++)
-                    AssertIcon(Group(c, i), false);
-                AssertIcon(Group(c, Dependencies), true);
+                    AssertIcon(Host.Group(c, i), false);
+                AssertIcon(Host.Group(c, Dependencies), true);
 
                 LinkNode baseLink = AddLink(c, "L1", true, "Base");
                 LinkNode arm = AddLink(c, "L2", false, "Arm");
@@ -568,16 +514,16 @@ namespace MechanismModeler.Tests
                 AddFrame(c, "F1", arm, new Vector3(0, 0, 0.5));
                 AddCalibration(c, first, new Vector3());
                 for (int i = 0; i < 5; i++)
-                    AssertIcon(Group(c, i), true);
+                    AssertIcon(Host.Group(c, i), true);
                 Assert.False(compile.Enabled);
-                F<TextBox>(c, "textBoxMechanismName").Text = "Mech";
+                Host.Get<TextBox>(c, "textBoxMechanismName").Text = "Mech";
                 Assert.True(compile.Enabled);
 
                 JointNode second = AddJoint(c, "J2", arm, AddLink(c, "L3", false, "Gripper"));
                 Assert.True(compile.Enabled);
                 type.SelectedIndex = 2;
                 Assert.False(compile.Enabled);
-                AssertIcon(Group(c, Calibrations), false);
+                AssertIcon(Host.Group(c, Calibrations), false);
                 AddCalibration(c, second, new Vector3());
                 Assert.True(compile.Enabled);
                 type.SelectedIndex = 0;
@@ -586,20 +532,20 @@ namespace MechanismModeler.Tests
                 Assert.True(compile.Enabled);
                 type.SelectedIndex = 1;
                 Assert.False(compile.Enabled);
-                AssertIcon(Group(c, Frames), false);
+                AssertIcon(Host.Group(c, Frames), false);
                 type.SelectedIndex = 3;
 
                 second.Limits = new Limits { LimitType = LimitType.Variable };
-                Call(c, "UpdateParentChildLinkVerifier");
+                Host.Call(c, "UpdateParentChildLinkVerifier");
                 Assert.False(compile.Enabled);
-                AssertIcon(Group(c, Joints), false);
+                AssertIcon(Host.Group(c, Joints), false);
                 first.Limits = new Limits { LimitType = LimitType.Variable };
-                Call(c, "UpdateParentChildLinkVerifier");
+                Host.Call(c, "UpdateParentChildLinkVerifier");
                 Assert.True(compile.Enabled);
 
-                AddJoint(c, "J3", Group(c, Links).Nodes["L3"] as LinkNode, baseLink);
+                AddJoint(c, "J3", Host.Group(c, Links).Nodes["L3"] as LinkNode, baseLink);
                 Assert.False(compile.Enabled);
-                AssertIcon(Group(c, Joints), false);
+                AssertIcon(Host.Group(c, Joints), false);
             }
         }
     }

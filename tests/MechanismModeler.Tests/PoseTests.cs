@@ -18,7 +18,7 @@ namespace MechanismModeler.Tests
     {
         static ListView Poses(MechanismModelerControl c)
         {
-            return Compiled.Get<ListView>(c, "listViewPoses");
+            return Host.Get<ListView>(c, "listViewPoses");
         }
 
         /// <summary>Selects the rows as a click does (Mono's ListView selects only once it has a handle).</summary>
@@ -31,15 +31,15 @@ namespace MechanismModeler.Tests
 
         static SliderEx[] Sliders(PoseEditor editor)
         {
-            return Compiled.Get<GroupBox>(editor, "groupBox1").Controls.Cast<SliderEx>().ToArray();
+            return Host.Get<GroupBox>(editor, "groupBox1").Controls.Cast<SliderEx>().ToArray();
         }
 
         /// <summary>The PoseEditor as AddPose (no pose) or EditPose (a selected pose) opens it.</summary>
         static PoseEditor Editor(MechanismModelerControl c, Mechanism m, Pose pose = null)
         {
-            Pose home = Compiled.Get<Pose>(c, "_homePose");
+            Pose home = Host.Get<Pose>(c, "_homePose");
             bool? homeStatus = pose != null && home == pose ? true : home == null ? false : (bool?)null;
-            PoseEditor editor = new PoseEditor(m, (string[])Compiled.Call(c, "ActiveJointNames"), homeStatus);
+            PoseEditor editor = new PoseEditor(m, (string[])Host.Call(c, "ActiveJointNames"), homeStatus);
             if (pose == null)
                 editor.SuggestedPoseName = MechanismModelerHelper.CreateSuggestedName(typeof(Pose));
             else
@@ -51,10 +51,10 @@ namespace MechanismModeler.Tests
         static void Save(MechanismModelerControl c, PoseEditor editor, string name, params double[] values)
         {
             if (name != null)
-                Compiled.Get<TextBox>(editor, "textBoxPoseName").Text = name;
+                Host.Get<TextBox>(editor, "textBoxPoseName").Text = name;
             for (int i = 0; i < values.Length; i++)
                 Sliders(editor)[i].Value = values[i];
-            Compiled.Hand(c, "poseHolderForm_FormClosed", editor);
+            Host.Hand(c, "poseHolderForm_FormClosed", editor);
         }
 
         static string Row(params double[] degrees)
@@ -76,7 +76,7 @@ namespace MechanismModeler.Tests
             sliders[0].Value = 0.5;
             sliders[1].Value = 0.1;
             Assert.Equal(new[] { 0.5, 0.1 }, m.GetJointValues());
-            Compiled.Get<Button>(editor, "buttonResetJoints").PerformClick();
+            Host.Get<Button>(editor, "buttonResetJoints").PerformClick();
             Assert.Equal(new double[2], m.GetJointValues());
             Assert.Equal(new double[2], sliders.Select(s => s.Value));
 
@@ -102,9 +102,9 @@ namespace MechanismModeler.Tests
             Mechanism m;
             MechanismModelerControl c = Compiled.Robot(out m, ModelerJointType.Rotational);
             PoseEditor editor = Editor(c, m);
-            TextBox name = Compiled.Get<TextBox>(editor, "textBoxPoseName");
-            CheckBox home = Compiled.Get<CheckBox>(editor, "checkBoxHomePosition");
-            ErrorProvider error = Compiled.Get<ErrorProvider>(editor, "errorProviderPose");
+            TextBox name = Host.Get<TextBox>(editor, "textBoxPoseName");
+            CheckBox home = Host.Get<CheckBox>(editor, "checkBoxHomePosition");
+            ErrorProvider error = Host.Get<ErrorProvider>(editor, "errorProviderPose");
             name.Text = R.SYNCPOSE;
             Assert.Equal(R.POSE_NAME_TAKEN_ERROR, error.GetError(name));
             Assert.False(editor.CanBeFinalized);
@@ -124,12 +124,12 @@ namespace MechanismModeler.Tests
             Assert.True(((Pose)Poses(c).Items[R.HOMEPOSE].Tag).HomePose);
             Assert.Equal(new[] { 0.5 }, m.GetHomePosition());
             // There is a home pose now: a new pose cannot be one.
-            Assert.False(Compiled.Get<CheckBox>(Editor(c, m), "checkBoxHomePosition").Enabled);
+            Assert.False(Host.Get<CheckBox>(Editor(c, m), "checkBoxHomePosition").Enabled);
 
             // The sync pose keeps its name and flag; editing it writes the sync position only.
             PoseEditor sync = Editor(c, m, (Pose)Poses(c).Items[0].Tag);
-            Assert.False(Compiled.Get<TextBox>(sync, "textBoxPoseName").Enabled);
-            Assert.False(Compiled.Get<CheckBox>(sync, "checkBoxHomePosition").Enabled);
+            Assert.False(Host.Get<TextBox>(sync, "textBoxPoseName").Enabled);
+            Assert.False(Host.Get<CheckBox>(sync, "checkBoxHomePosition").Enabled);
             Save(c, sync, null, 0.2);
             Assert.Equal(new[] { 0.2 }, m.GetSyncPosition());
             Assert.Equal(new[] { 0.5 }, m.GetHomePosition());
@@ -149,12 +149,12 @@ namespace MechanismModeler.Tests
             MechanismModelerControl c = Compiled.Robot(out m, ModelerJointType.Rotational);
             Save(c, Editor(c, m), "Pick", 0.5);
             PoseEditor homeEditor = Editor(c, m);
-            Compiled.Get<CheckBox>(homeEditor, "checkBoxHomePosition").Checked = true;
+            Host.Get<CheckBox>(homeEditor, "checkBoxHomePosition").Checked = true;
             Save(c, homeEditor, null);
             Pose[] poses = Poses(c).Items.Cast<ListViewItem>().Select(i => (Pose)i.Tag).ToArray();
             TransitionTimeEditor editor = new TransitionTimeEditor(poses);
             editor.TransitionTimes = m.GetTransitionTimes();
-            DataGridView grid = Compiled.Get<DataGridView>(editor, "dataGridViewTransitionTime");
+            DataGridView grid = Host.Get<DataGridView>(editor, "dataGridViewTransitionTime");
             string[] names = { R.SYNCPOSE, "Pick", R.HOMEPOSE };
             Assert.Equal(names, grid.Columns.Cast<DataGridViewColumn>().Select(col => col.HeaderText));
             Assert.Equal(names, grid.Rows.Cast<DataGridViewRow>().Select(row => (string)row.HeaderCell.Value));
@@ -163,7 +163,7 @@ namespace MechanismModeler.Tests
             Assert.IsType<DataGridViewNumericUpDownCell>(grid[0, 1]);
             grid[0, 1].Value = 2.5;
             grid[2, 1].Value = 1.5;
-            Compiled.Hand(c, "transitionTimeHolderForm_FormClosed", editor);
+            Host.Hand(c, "transitionTimeHolderForm_FormClosed", editor);
             Assert.Equal(6, m.GetTransitionTimes().Count);
             Assert.Equal(new[] { "HomePosition>Pick 1.5", "SyncPosition>Pick 2.5" }, Times(m));
 
@@ -172,7 +172,7 @@ namespace MechanismModeler.Tests
             Assert.Equal(new[] { "Place" }, m.GetUserDefinedJointPositions().Keys);
 
             Select(c, 0, 1, 2);
-            List<string> shown = Compiled.Answered(() => Compiled.Call(c, "buttonRemovePose_Click", null, EventArgs.Empty));
+            List<string> shown = Host.Answered(t => DialogResult.Yes, () => Host.Call(c, "buttonRemovePose_Click", null, EventArgs.Empty));
             Assert.Equal(new[] { string.Format(R.REMOVE_NODE_QUESTION, R.POSE_NAME), R.NO_REMOVE_SYNCPOSE }, shown);
             Assert.Equal(new[] { R.SYNCPOSE }, Poses(c).Items.Cast<ListViewItem>().Select(i => i.Text));
             Assert.DoesNotContain(m.GetTransitionTimes().Keys, k => k.Contains("Place"));
@@ -185,9 +185,9 @@ namespace MechanismModeler.Tests
         {
             Mechanism m;
             MechanismModelerControl c = Compiled.Robot(out m, ModelerJointType.Rotational, ModelerJointType.Rotational);
-            NumericUpDown[] boxes = Enumerable.Range(1, 6).Select(i => Compiled.Get<NumericUpDown>(c, "numericUpDownJoint" + i)).ToArray();
-            Button set = Compiled.Get<Button>(c, "buttonSetJointMask");
-            ErrorProvider error = Compiled.Get<ErrorProvider>(c, "errorProviderJointMapping");
+            NumericUpDown[] boxes = Enumerable.Range(1, 6).Select(i => Host.Get<NumericUpDown>(c, "numericUpDownJoint" + i)).ToArray();
+            Button set = Host.Get<Button>(c, "buttonSetJointMask");
+            ErrorProvider error = Host.Get<ErrorProvider>(c, "errorProviderJointMapping");
             Assert.Equal(new[] { 1m, 2m }, boxes.Take(2).Select(b => b.Value));
             Assert.Equal(new[] { true, true, false, false, false, false }, boxes.Select(b => b.Enabled));
             boxes[1].Value = 1;
@@ -196,12 +196,12 @@ namespace MechanismModeler.Tests
             boxes[1].Value = 3;
             Assert.True(set.Enabled);
             Assert.Equal(string.Empty, error.GetError(set));
-            Compiled.Call(c, "buttonSetJointMask_Click", set, EventArgs.Empty);
+            Host.Call(c, "buttonSetJointMask_Click", set, EventArgs.Empty);
             Assert.Equal(new[] { 1, 3 }, m.GetActiveJoints());
 
             c = Compiled.Robot(out m, Enumerable.Repeat(ModelerJointType.Rotational, 7).ToArray());
-            Assert.True(Compiled.Get<NumericUpDown>(c, "numericUpDownJoint6").Enabled);
-            Compiled.Call(c, "buttonSetJointMask_Click", set, EventArgs.Empty);
+            Assert.True(Host.Get<NumericUpDown>(c, "numericUpDownJoint6").Enabled);
+            Host.Call(c, "buttonSetJointMask_Click", set, EventArgs.Empty);
             Assert.Equal(Enumerable.Range(1, 7), m.GetActiveJoints());
             UIEnvironment.Windows["MechanismModeler"].Close();
         }

@@ -15,11 +15,6 @@ namespace MechanismModeler.Tests
     /// </summary>
     public class StartTests
     {
-        static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         static bool EnabledNow(string id)
         {
             CommandBarButton button = CommandBarButton.FromID(id);
@@ -84,10 +79,10 @@ namespace MechanismModeler.Tests
                 Assert.Equal(DockStyle.Right, first.DockContainer.Parent.Dock);
                 Assert.True(first.Visible);
                 MechanismModelerControl control = (MechanismModelerControl)first.Control;
-                TreeNode root = Field<TreeView>(control, "treeViewMechModel").Nodes[0];
+                TreeNode root = Host.Get<TreeView>(control, "treeViewMechModel").Nodes[0];
                 Assert.Equal(new[] { "Links", "Joints", "Frames", "Calibrations", "Dependencies" },
                     new[] { root.Nodes[0].Text, root.Nodes[1].Text, root.Nodes[2].Text, root.Nodes[3].Text, root.Nodes[4].Text });
-                Assert.Equal("Robot", Field<ComboBox>(control, "comboBoxMechanismType").Text);
+                Assert.Equal("Robot", Host.Get<ComboBox>(control, "comboBoxMechanismType").Text);
 
                 MechanismModelerWindow second = Launch("MechanismModeler");
                 Assert.NotSame(first, second);
@@ -122,7 +117,7 @@ namespace MechanismModeler.Tests
                     Assert.Equal(before + 2, station.GraphicComponents.Count);
 
                     // The host's Delete command reaches the open modeler's RemoveNode.
-                    TreeView tree = Field<TreeView>(control, "treeViewMechModel");
+                    TreeView tree = Host.Get<TreeView>(control, "treeViewMechModel");
                     tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[0];
                     Assert.True(EnabledNow("EditDelete"), "delete enabled " + tree.SelectedNode);
                     asked = false;
@@ -130,7 +125,7 @@ namespace MechanismModeler.Tests
                     Assert.True(asked, "asked");
 
                     if (way == 0)
-                        Field<Button>(control, "buttonClose").PerformClick();
+                        Host.Get<Button>(control, "buttonClose").PerformClick();
                     else if (way == 1)
                         UIEnvironment.ActiveRibbonTab = UIEnvironment.RibbonTabs["Home"];
                     else
