@@ -354,7 +354,7 @@ namespace MechanismModeler.Tests
                 Assert.True(edit.CanBeFinalized);
                 Host.Get<PositionControl>(edit, "positionControlPosition").Value = new Vector3(0, 0, 0.3);
                 Host.Hand(c, "calibrationHolderForm_FormClosed", edit, calibration);
-                Assert.Equal(1, Host.Group(c, Calibrations).Nodes.Count);
+                Assert.Single(Host.Group(c, Calibrations).Nodes);
                 Assert.True(calibration.Transform.Translation.AlmostEquals(new Vector3(0, 0, 0.3)));
             }
         }
@@ -389,7 +389,7 @@ namespace MechanismModeler.Tests
                 Formula(edit, "2*J1+sin(J1)");
                 Assert.True(edit.CanBeFinalized);
                 Host.Hand(c, "dependencyHolderForm_FormClosed", edit, dependency);
-                Assert.Equal(1, Host.Group(c, Dependencies).Nodes.Count);
+                Assert.Single(Host.Group(c, Dependencies).Nodes);
                 Assert.Equal(LimitType.Variable, dependency.DependencyType);
                 Assert.Equal("2*J1+sin(J1)", dependency.Function);
                 Assert.Null(dependency.LeadJoint);
