@@ -105,7 +105,7 @@ namespace MechanismModeler
 
     public object GetEditingControlFormattedValue(DataGridViewDataErrorContexts context)
     {
-      return Value.ToString();
+      return Value.ToString("F" + DecimalPlaces);
     }
 
     public void PrepareEditingControlForEdit(bool selectAll)

@@ -117,8 +117,11 @@ namespace MechanismModeler {
                 _jointNode.StartVector = FromRefCoord(positionControlFirstPoint.Value);
                 _jointNode.EndVector = FromRefCoord(positionControlSecondPoint.Value);
                 // FourBar joint specific
-                _jointNode.CrankLink = (LinkNode)_crankLinkSelector.SelectedItem;
-                _jointNode.RockerLink = (LinkNode)_rockerLinkSelector.SelectedItem;
+                if (ModelerJointType == ModelerJointType.FourBar)
+                {
+                    _jointNode.CrankLink = (LinkNode)_crankLinkSelector.SelectedItem;
+                    _jointNode.RockerLink = (LinkNode)_rockerLinkSelector.SelectedItem;
+                }
                 _jointNode.CrankChildPosition = FromRefCoord(_crankChildPositionControl.Value);
                 _jointNode.ParentRockerPosition = FromRefCoord(_parentRockerPostionControl.Value);
                 _jointNode.RockerChildPosition = FromRefCoord(_rockerChildPositionControl.Value);

@@ -1531,7 +1531,7 @@ namespace MechanismModeler
 			// kept.
 			if (!newDependency.IsValid(JointNames, SelectedMechanismType))
 			{
-				ShellTaskDialog.ShowErrorMessage(MechanismModelerResource.DEPENDENCY_ERROR_FORMULA);
+				ShellTaskDialog.ShowErrorMessage(string.Format(MechanismModelerResource.DEPENDENCY_ERROR_FORMULA, newDependency.Function));
 				EditDependency(newDependency);
 				return;
 			}

@@ -94,6 +94,8 @@ namespace ABB.Robotics.RobotStudio.Environment
             ProjectObject.ProjectObjectChanged += ProjectObject_ProjectObjectChanged;
             Logger.MessageAdded += Logger_MessageAdded;
             UIEnvironment.ActiveRibbonTabChanged += UIEnvironment_ActiveRibbonTabChanged;
+            // As a host does with an add-in's unhandled exception: report it and keep running.
+            Application.ThreadException += Application_ThreadException;
             GraphicControl.ActiveGraphicControl.TemporaryGraphics.Changed += Graphics_Changed;
             GraphicControl.ActiveGraphicControl.Picker.SelectionModeChanged += Graphics_Changed;
 
@@ -285,6 +287,11 @@ namespace ABB.Robotics.RobotStudio.Environment
             AppendOutput(text);
         }
 
+        void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
+        {
+            AppendOutput("Error: " + e.Exception.GetType().Name + ": " + e.Exception.Message.Replace(System.Environment.NewLine, " "));
+        }
+
         void UIEnvironment_ActiveRibbonTabChanged(object sender, EventArgs e)
         {
             if (!IsDisposed)
@@ -457,6 +464,7 @@ namespace ABB.Robotics.RobotStudio.Environment
                 ProjectObject.ProjectObjectChanged -= ProjectObject_ProjectObjectChanged;
                 Logger.MessageAdded -= Logger_MessageAdded;
                 UIEnvironment.ActiveRibbonTabChanged -= UIEnvironment_ActiveRibbonTabChanged;
+                Application.ThreadException -= Application_ThreadException;
                 GraphicControl.ActiveGraphicControl.TemporaryGraphics.Changed -= Graphics_Changed;
                 GraphicControl.ActiveGraphicControl.Picker.SelectionModeChanged -= Graphics_Changed;
                 UIEnvironment.WindowList.Remove(browserWindow);

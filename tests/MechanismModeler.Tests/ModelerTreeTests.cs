@@ -410,7 +410,7 @@ namespace MechanismModeler.Tests
                 Assert.True(editor.CanBeFinalized);
                 HolderForm before = Host.Get<HolderForm>(c, "_holderForm");
                 Exception reopening = null;
-                Assert.Equal(new[] { R.DEPENDENCY_ERROR_FORMULA }, Host.Answered(t => DialogResult.OK, () =>
+                Assert.Equal(new[] { string.Format(R.DEPENDENCY_ERROR_FORMULA, "2*J3+(") }, Host.Answered(t => DialogResult.OK, () =>
                     reopening = Record.Exception(() => Host.Hand(c, "dependencyHolderForm_FormClosed", editor))));
                 Assert.Empty(Host.Group(c, Dependencies).Nodes);
                 // The editor reopens in a new HolderForm, whose setter stops at JointEditor under Mono.
