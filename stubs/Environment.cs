@@ -171,11 +171,6 @@ namespace ABB.Robotics.RobotStudio.Environment
         {
         }
 
-        public int Count
-        {
-            get { return windows.Count; }
-        }
-
         /// <summary>Returns the open window with the given id, or null when none is open.</summary>
         public Window this[string id]
         {

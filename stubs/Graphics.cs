@@ -248,11 +248,6 @@ namespace ABB.Robotics.RobotStudio.Stations.Forms
         {
         }
 
-        internal int Count
-        {
-            get { return items.Count; }
-        }
-
         public RefCoordSysItem this[int index]
         {
             get { return items[index]; }

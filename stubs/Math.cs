@@ -117,9 +117,6 @@ namespace ABB.Robotics.Math
     public struct Quaternion
     {
         public double q1;
-        public double q2;
-        public double q3;
-        public double q4;
 
         public static Quaternion Identity
         {

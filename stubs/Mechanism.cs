@@ -42,42 +42,6 @@ namespace ABB.Robotics.RobotStudio.Stations
             activeJointNumbers = Enumerable.Range(1, count).ToArray();
         }
 
-        // An unattached copy with the same definition, state, attributes and copies of the links.
-        private Mechanism(Mechanism source)
-        {
-            ModelName = source.ModelName;
-            MechanismType = source.MechanismType;
-            LinkNames = source.LinkNames;
-            BaseLink = source.BaseLink;
-            BaseFrame = source.BaseFrame;
-            KinematicBaseFrame = source.KinematicBaseFrame;
-            Joints = source.Joints;
-            JointLimits = source.JointLimits;
-            ToolData = source.ToolData;
-            Flanges = source.Flanges;
-            LoadData = source.LoadData;
-            Dependencies = source.Dependencies;
-            CalibrationPositions = source.CalibrationPositions;
-            Attributes = new AttributeCollection();
-            foreach (KeyValuePair<string, object> attribute in source.Attributes.Entries)
-            {
-                Attributes.Add(attribute.Key, attribute.Value);
-            }
-            GraphicComponents = new GraphicComponentCollection(this);
-            foreach (GraphicComponent link in source.GraphicComponents)
-            {
-                GraphicComponents.Add((GraphicComponent)link.Copy());
-            }
-
-            activeJoints = source.activeJoints;
-            jointValues = source.GetJointValues();
-            activeJointNumbers = source.GetActiveJoints();
-            syncPosition = source.GetSyncPosition();
-            homePosition = source.GetHomePosition();
-            userDefinedPositions = source.GetUserDefinedJointPositions();
-            transitionTimes = source.GetTransitionTimes();
-        }
-
         public string ModelName { get; }
 
         public MechanismType MechanismType { get; }
@@ -96,11 +60,6 @@ namespace ABB.Robotics.RobotStudio.Stations
 
         // All joints in the order they were added, four-bar joints included.
         internal IReadOnlyList<JointRecord> Joints { get; }
-
-        internal IEnumerable<FourBarJointRecord> FourBarJoints
-        {
-            get { return Joints.OfType<FourBarJointRecord>(); }
-        }
 
         internal IReadOnlyDictionary<string, JointLimitRecord> JointLimits { get; }
 
@@ -214,9 +173,10 @@ namespace ABB.Robotics.RobotStudio.Stations
             transitionTimes = times.ToDictionary(p => (string[])p.Key.Clone(), p => p.Value);
         }
 
+        // The add-in copies parts and groups only.
         internal override GraphicComponent CreateCopy()
         {
-            return new Mechanism(this);
+            throw new NotSupportedException();
         }
 
         private double[] CheckedCopy(double[] values)
@@ -274,11 +234,6 @@ namespace ABB.Robotics.RobotStudio.Stations
                     items.Remove(key);
                 }
             });
-        }
-
-        internal IEnumerable<KeyValuePair<string, object>> Entries
-        {
-            get { return items; }
         }
     }
 

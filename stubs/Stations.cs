@@ -158,11 +158,6 @@ namespace ABB.Robotics.RobotStudio.Stations
             get { return items.Count; }
         }
 
-        public bool Contains(GraphicComponent component)
-        {
-            return items.Contains(component);
-        }
-
         public void Add(GraphicComponent component)
         {
             if (component == null)

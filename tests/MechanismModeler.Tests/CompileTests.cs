@@ -220,7 +220,8 @@ namespace MechanismModeler.Tests
                 new DependencyNode(j3) { DependencyType = LimitType.Constant, LeadJoint = j1, Factor = 2 },
                 new DependencyNode(j2) { DependencyType = LimitType.Variable, Function = "J1*0.5" });
 
-            foreach (MechanismType type in Enum.GetValues(typeof(MechanismType)))
+            // Device takes Robot's branches.
+            foreach (MechanismType type in new[] { MechanismType.Robot, MechanismType.Tool, MechanismType.ExternalAxis })
             {
                 MechanismModel model = new MechanismModel { Name = "M", MechanismType = type };
                 MechanismBuilder b = new MechanismCompiler(null, links, joints, frames, calibrations, dependencies)

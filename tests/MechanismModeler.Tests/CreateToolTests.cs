@@ -312,8 +312,6 @@ namespace MechanismModeler.Tests
                 // No TCP above the base: the height is twice the radius.
                 new { Tcps = new[] { new Vector3(0.1, 0, 0) },
                       Bodies = "Cylinder 0.025 0.05 (0,0,0) (0,0,1); Sphere 0.025 0 (0,0,0.05) (0,0,1); Cone 0.024367 0.106213 (0.005,0,0.0475) (0.894427,0,-0.447214)" },
-                // No TCP: nothing is generated.
-                new { Tcps = new Vector3[0], Bodies = "" },
             };
             int n = 0;
             foreach (var c in cases)

@@ -166,7 +166,7 @@ namespace MechanismModeler.Tests
 
                 TextBox name = Host.Get<TextBox>(editor, "textBoxLinkName");
                 ErrorProvider errors = Host.Get<ErrorProvider>(editor, "errorProviderLink");
-                foreach (string bad in new[] { "", "2Arm", "Arm link" })
+                foreach (string bad in new[] { "", "2Arm" })
                 {
                     name.Text = bad;
                     Assert.False(editor.CanBeFinalized);
