@@ -217,6 +217,7 @@ namespace MechanismModeler
             groupBoxFactor.Enabled = FactorMode;
             textBoxFormula.Enabled = !FactorMode;
 
+            ValidateLeadJoint();
             RaiseFinalizedChanged();
         }
         private void textBoxFormula_TextChanged(object sender, EventArgs e)

@@ -49,6 +49,7 @@ namespace MechanismModeler {
             numericTextBoxPoint.Value = 0;
             ToggleFourBarUI(false);
 
+            _originalHeight = this.Height;
             comboBoxLimitType.SelectedIndex = 0;
 
             comboBoxParentLink.Items.AddRange(availableLinks);
@@ -56,8 +57,6 @@ namespace MechanismModeler {
             _rockerLinkSelector.Items.AddRange(availableLinks);
             _crankLinkSelector.Items.AddRange(availableLinks);
 
-            // Without a suggested parent, the constructor returns before capturing
-            // _originalHeight, which then stays 0.
             if (suggestedParentLink == null)
                 return;
             this.SelectedParentLink = suggestedParentLink;
@@ -71,8 +70,6 @@ namespace MechanismModeler {
             {
                 this.comboBoxChildLink.SelectedIndex = indexNextLink;
             }
-
-            _originalHeight = this.Height;
         }
 
         #region public interface

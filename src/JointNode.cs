@@ -165,11 +165,11 @@ namespace MechanismModeler
                 {
                     Nodes.RemoveAt(crankIndex);
                 }
-                _crankLink = value;
-                // The crank field is stored even for non four-bar joints, but it only gets a tree
-                // entry on a four-bar joint, so the type must be set before the crank.
+                // The crank is kept, with its tree entry, only on a four-bar joint, so the type
+                // must be set before the crank.
                 if(ModelerJointType == ModelerJointType.FourBar)
                 {
+                    _crankLink = value;
                     LinkNode node = new LinkNode(string.Format(MechanismModelerResource.CRANK, _crankLink.Name));
                     node.Name = _crankLink.Name;
                     // Slot 2 requires the parent and child entries to be in place already.
@@ -190,10 +190,10 @@ namespace MechanismModeler
                 {
                     Nodes.RemoveAt(rockerIndex);
                 }
-                _rockerLink = value;
                 // Set the rocker after the crank; inserting at slot 3 needs slots 0 to 2 filled.
                 if(ModelerJointType == ModelerJointType.FourBar)
                 {
+                    _rockerLink = value;
                     LinkNode node = new LinkNode(string.Format(MechanismModelerResource.ROCKER, _rockerLink.Name));
                     node.Name = _rockerLink.Name;
                     Nodes.Insert(rockerIndex, node);

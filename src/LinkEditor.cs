@@ -248,7 +248,7 @@ namespace MechanismModeler
         m_addedComponents.Remove(component);
 
         // Control enabled state
-        this.buttonAddComponent.Enabled = Object.ReferenceEquals(this.SelectedComponent, component);
+        this.buttonAddComponent.Enabled = (this.SelectedComponent != null && m_addedComponents.ContainsKey(this.SelectedComponent) == false);
 
         // Set connect as changed
         SetFinalizeChanged();

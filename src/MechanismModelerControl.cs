@@ -445,15 +445,14 @@ namespace MechanismModeler
 					//create the copies.
 					List<GraphicComponent> mechParts;
 					GraphicComponent comp = mechLink as GraphicComponent;
-					if (comp != null)
+					if (comp != null && !(comp is GraphicComponentGroup))
 					{
 						mechParts = new List<GraphicComponent>(1);
 						mechParts.Add(comp);
 					}
 					else
 					{
-						// A component that is not a GraphicComponent is assumed to be a group. Any
-						// other type makes this cast throw.
+						// A group's members are copied one by one, to match the link's parts.
 						GraphicComponentGroup compGrp = (GraphicComponentGroup)mechLink;
 						mechParts = new List<GraphicComponent>(compGrp.GraphicComponents.ToArray());
 					}

@@ -64,6 +64,7 @@ namespace MechanismModeler
         // stretch with it.
         sliderExJointValue.Width = groupBox1.ClientSize.Width - (LEFT * 2);
         sliderExJointValue.Anchor = AnchorStyles.Left | AnchorStyles.Top | AnchorStyles.Right;
+        sliderExJointValue.Text = jointNames[i];
 
         // Set joint measuring unit
         sliderExJointValue.Quantity = (jointTypes[i] == JointType.Rotational) ? Quantity.Angle : Quantity.Length;

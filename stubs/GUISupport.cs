@@ -300,15 +300,23 @@ namespace ABBInternal.GUISupport
             movingTrackBar = true;
             trackBar.Value = Math.Min(Math.Max(position, 0), Steps);
             movingTrackBar = false;
+            string caption = string.IsNullOrEmpty(Text) ? "" : Text + ": ";
             if (quantity == null)
             {
-                valueLabel.Text = value.ToString("0.###");
+                valueLabel.Text = caption + value.ToString("0.###");
             }
             else
             {
                 MeasuringUnit unit = quantity.ActiveMeasuringUnit;
-                valueLabel.Text = unit.ConvertFromSIToDisplayString(value, 2) + " " + unit.DisplayName;
+                valueLabel.Text = caption + unit.ConvertFromSIToDisplayString(value, 2) + " " + unit.DisplayName;
             }
+        }
+
+        /// <summary>The control's text, such as a joint name, is shown before the value.</summary>
+        protected override void OnTextChanged(EventArgs e)
+        {
+            base.OnTextChanged(e);
+            ShowValue();
         }
 
         void TrackBar_ValueChanged(object sender, EventArgs e)

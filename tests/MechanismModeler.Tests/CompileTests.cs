@@ -42,9 +42,9 @@ namespace MechanismModeler.Tests
         }
 
         /// <summary>A new link from a LinkEditor, handed to linkHolderForm_FormClosed.</summary>
-        internal static LinkNode Link(MechanismModelerControl c, string name, bool baseLink, string part)
+        internal static LinkNode Link(MechanismModelerControl c, string name, bool baseLink, params string[] parts)
         {
-            LinkNode link = Host.Link(name, baseLink, part);
+            LinkNode link = Host.Link(name, baseLink, parts);
             LinkEditor editor = new LinkEditor(false);
             editor.Link = link;
             Host.Hand(c, "linkHolderForm_FormClosed", editor);
@@ -134,11 +134,11 @@ namespace MechanismModeler.Tests
         static void AssertLinksHoldStationCopies(MechanismModelerControl c, Mechanism mechanism)
         {
             foreach (LinkNode link in Host.Group(c, Compiled.Links).Nodes)
-            {
-                GraphicComponent part = link.Components.Single();
-                Assert.Same(Station.ActiveStation, part.Parent);
-                Assert.DoesNotContain(part, mechanism.GraphicComponents);
-            }
+                foreach (GraphicComponent part in link.Components)
+                {
+                    Assert.Same(Station.ActiveStation, part.Parent);
+                    Assert.DoesNotContain(part, mechanism.GraphicComponents);
+                }
         }
 
         [Fact]
@@ -207,6 +207,9 @@ namespace MechanismModeler.Tests
             JointNode j2 = Host.Joint("J2", l2, l3, new Vector3(0, 0, 0.3), new Vector3(0.2, 0, 0.3), new Limits { Min = -0.5, Max = 0.5, Points = new[] { 0.1, 0.2 } });
             j2.ModelerJointType = ModelerJointType.Prismatic;
             JointNode j3 = Host.Joint("J3", l1, l4, new Vector3(0.1, 0, 0.1), new Vector3(0.1, 0.2, 0.1), Host.Constant(-2, 2));
+            // A crank picked while the joint is still rotational has no tree entry to remove.
+            j3.CrankLink = l2;
+            j3.ModelerJointType = ModelerJointType.Rotational;
             FourBar(j3, l2, l3);
             Matrix4 tcp = new Matrix4(new Vector3(0, 0, 0.5)), kinematicBase = new Matrix4(new Vector3(1, 0, 0));
             Matrix4 t1 = new Matrix4(new Vector3(0, 0, 0.1)), t2 = new Matrix4(new Vector3(0, 0, 0.3));
@@ -251,8 +254,9 @@ namespace MechanismModeler.Tests
         [Fact]
         public void Modify_RebuildsTheCompiledTreeFromTheStoredModel()
         {
-            MechanismModelerControl c = Compiled.Open("Dev", MechanismType.Device, "Base", "Arm", "Crank", "Rocker");
-            LinkNode l1 = Compiled.Link(c, "L1", true, "Base"), l2 = Compiled.Link(c, "L2", false, "Arm");
+            MechanismModelerControl c = Compiled.Open("Dev", MechanismType.Device, "Base", "Arm", "Crank", "Rocker", "Plate");
+            // L1's two parts are compiled into one group, which the rebuild takes apart again.
+            LinkNode l1 = Compiled.Link(c, "L1", true, "Base", "Plate"), l2 = Compiled.Link(c, "L2", false, "Arm");
             LinkNode l3 = Compiled.Link(c, "L3", false, "Crank"), l4 = Compiled.Link(c, "L4", false, "Rocker");
             JointNode j1 = Compiled.Add(c, Compiled.Joints, Host.Joint("J1", l1, l2, new Vector3(0, 0, 0.1), new Vector3(0, 0, 0.3), Host.Constant(-1, 1)));
             JointNode j2 = Host.Joint("J2", l1, l4, new Vector3(0.1, 0, 0.1), new Vector3(0.1, 0.2, 0.1), Host.Constant(-0.5, 0.5));

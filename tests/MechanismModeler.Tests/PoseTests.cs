@@ -70,7 +70,7 @@ namespace MechanismModeler.Tests
             m.SetHomePosition(new[] { 0.3, 0.05 });
             PoseEditor editor = Editor(c, m);
             SliderEx[] sliders = Sliders(editor);
-            Assert.Equal(2, sliders.Length);
+            Assert.Equal(new[] { "J1", "J2" }, sliders.Select(s => s.Text));
             sliders[0].Value = 5;
             Assert.Equal(1, sliders[0].Value);
             sliders[0].Value = 0.5;
