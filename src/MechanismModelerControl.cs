@@ -445,14 +445,14 @@ namespace MechanismModeler
 					//create the copies.
 					List<GraphicComponent> mechParts;
 					GraphicComponent comp = mechLink as GraphicComponent;
-					if (comp != null && !(comp is GraphicComponentGroup))
+					if (comp != null && !(comp is GraphicComponentGroup && link.Components.Length > 1))
 					{
 						mechParts = new List<GraphicComponent>(1);
 						mechParts.Add(comp);
 					}
 					else
 					{
-						// A group's members are copied one by one, to match the link's parts.
+						// The compiler grouped the link's several parts, so each member is copied.
 						GraphicComponentGroup compGrp = (GraphicComponentGroup)mechLink;
 						mechParts = new List<GraphicComponent>(compGrp.GraphicComponents.ToArray());
 					}

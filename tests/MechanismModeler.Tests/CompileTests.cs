@@ -254,10 +254,15 @@ namespace MechanismModeler.Tests
         [Fact]
         public void Modify_RebuildsTheCompiledTreeFromTheStoredModel()
         {
-            MechanismModelerControl c = Compiled.Open("Dev", MechanismType.Device, "Base", "Arm", "Crank", "Rocker", "Plate");
-            // L1's two parts are compiled into one group, which the rebuild takes apart again.
+            MechanismModelerControl c = Compiled.Open("Dev", MechanismType.Device, "Base", "Arm", "Crank", "Plate");
+            GraphicComponentGroup group = new GraphicComponentGroup { Name = "Group" };
+            group.GraphicComponents.Add(new Part { Name = "R1" });
+            group.GraphicComponents.Add(new Part { Name = "R2" });
+            Station.ActiveStation.GraphicComponents.Add(group);
+            // L1's two parts are compiled into one group, which the rebuild takes apart again; L4's
+            // one group stays whole.
             LinkNode l1 = Compiled.Link(c, "L1", true, "Base", "Plate"), l2 = Compiled.Link(c, "L2", false, "Arm");
-            LinkNode l3 = Compiled.Link(c, "L3", false, "Crank"), l4 = Compiled.Link(c, "L4", false, "Rocker");
+            LinkNode l3 = Compiled.Link(c, "L3", false, "Crank"), l4 = Compiled.Link(c, "L4", false, "Group");
             JointNode j1 = Compiled.Add(c, Compiled.Joints, Host.Joint("J1", l1, l2, new Vector3(0, 0, 0.1), new Vector3(0, 0, 0.3), Host.Constant(-1, 1)));
             JointNode j2 = Host.Joint("J2", l1, l4, new Vector3(0.1, 0, 0.1), new Vector3(0.1, 0.2, 0.1), Host.Constant(-0.5, 0.5));
             FourBar(j2, l2, l3);

@@ -124,7 +124,7 @@ namespace MechanismModeler.Tests
             Station station = Host.OpenStation("Base", "Arm", "Gripper");
             station.Attachments.Add(new Attachment(Host.Part("Base"), Host.Part("Arm")));
             station.GraphicComponents.Add(new GraphicComponentGroup { Name = "Group1" });
-            Part gripper = Host.Part("Gripper");
+            GraphicComponent gripper = Host.Part("Gripper");
             WizardForm form = OpenWizard();
             try
             {

@@ -59,12 +59,12 @@ namespace MechanismModeler.Tests
             return station;
         }
 
-        internal static Part Part(string name)
+        internal static GraphicComponent Part(string name)
         {
             foreach (GraphicComponent component in Station.ActiveStation.GraphicComponents)
             {
                 if (component.Name == name)
-                    return (Part)component;
+                    return component;
             }
             return null;
         }
