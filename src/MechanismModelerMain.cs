@@ -14,20 +14,20 @@ namespace MechanismModeler
     {
         public static void Initialize()
         {
-            CommandBarButton button = CommandBarButton.FromID("MechanismModeler");
-            CommandBarButton createTool = CommandBarButton.FromID("ModifyMechanism");
+            CommandBarButton createMechanismButton = CommandBarButton.FromID("MechanismModeler");
+            CommandBarButton modifyMechanismButton = CommandBarButton.FromID("ModifyMechanism");
 
             // Add an event handler to the button's UpdateCommandUI event
-            button.UpdateCommandUI += new UpdateCommandUIEventHandler(createMechanismButton_UpdateCommandUI);
+            createMechanismButton.UpdateCommandUI += new UpdateCommandUIEventHandler(createMechanismButton_UpdateCommandUI);
 
             // Add an event handler to the button's ExecuteCommand event
-            button.ExecuteCommand += new ExecuteCommandEventHandler(createMechanismButton_ExecuteCommand);
+            createMechanismButton.ExecuteCommand += new ExecuteCommandEventHandler(createMechanismButton_ExecuteCommand);
 
             // Add an event handler to the button's UpdateCommandUI event
-            createTool.UpdateCommandUI += new UpdateCommandUIEventHandler(modifyMechanismButton_UpdateCommandUI);
+            modifyMechanismButton.UpdateCommandUI += new UpdateCommandUIEventHandler(modifyMechanismButton_UpdateCommandUI);
 
             // Add an event handler to the button's ExecuteCommand event
-            createTool.ExecuteCommand += new ExecuteCommandEventHandler(modifyMechanismButton_ExecuteCommand);
+            modifyMechanismButton.ExecuteCommand += new ExecuteCommandEventHandler(modifyMechanismButton_ExecuteCommand);
             // Add an event handler to the button's UpdateCommandUI event
             CommandBarButton createToolButton = CommandBarButton.FromID("CreateTool");
             createToolButton.UpdateCommandUI += new UpdateCommandUIEventHandler(createTool_UpdateCommandUI);
@@ -56,7 +56,6 @@ namespace MechanismModeler
         /// </summary>
         private static void modifyMechanismButton_ExecuteCommand(object sender, ExecuteCommandEventArgs e)
         {
-            Station station = Station.ActiveStation;
             var mechanism = SelectedObjects.SingleSelectedObject as Mechanism;
             UIEnvironment.ActiveRibbonTab = UIEnvironment.RibbonTabs["Modeling"];
             LaunchMechanismModeler(mechanism);
