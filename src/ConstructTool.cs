@@ -110,13 +110,13 @@ namespace MechanismModeler
                 // highest TCP are generated.
                 if (String.IsNullOrEmpty(m_usePart))
                 {
-                    Vector3 suggestedRadius = new Vector3();
+                    Vector3 highestTcpPosition = new Vector3();
                     foreach (MyTCP tcp in m_tcpList)
                     {
                         // Keeps the TCP with the largest z. A zero z also lets the next TCP
                         // replace it, and with no TCPs it stays at the origin.
-                        if ((suggestedRadius.z == 0) || (tcp.Position.z > suggestedRadius.z))
-                            suggestedRadius = tcp.Position;
+                        if ((highestTcpPosition.z == 0) || (tcp.Position.z > highestTcpPosition.z))
+                            highestTcpPosition = tcp.Position;
                     }
                     Part representation = new Part();                 
 
@@ -124,9 +124,9 @@ namespace MechanismModeler
                     // TCP at (0, 0, 0.02): radius 0.016 and height 0.01, so the radius is then cut
                     // to 0.01.
                     double radius = 0.5 / 20;
-                    if (suggestedRadius.Length() * 0.8 < radius)
-                        radius = suggestedRadius.Length() * 0.8;
-                    double height = suggestedRadius.z * 0.5;
+                    if (highestTcpPosition.Length() * 0.8 < radius)
+                        radius = highestTcpPosition.Length() * 0.8;
+                    double height = highestTcpPosition.z * 0.5;
                     // If no TCP lies above the base, the height is twice the radius. A cylinder
                     // lower than its radius gets its radius cut to the height.
                     if (height <= 0)
@@ -141,7 +141,7 @@ namespace MechanismModeler
                     }
 
                     //--将锥体与圆柱体连接----
-                    Vector3 topPoint_ = suggestedRadius - new Vector3(0, 0, height);
+                    Vector3 topPoint_ = highestTcpPosition - new Vector3(0, 0, height);
                     double topLength_ = topPoint_.Length();
                     double indent_ = 0;
                     double newRadius_ = radius;
@@ -151,7 +151,7 @@ namespace MechanismModeler
                     // distance of 0.05: indent 0.0125, cone length 0.0375, base radius 0.025·cos
                     // 30° ≈ 0.0217.
                     if (topLength_ > radius)
-                        if (suggestedRadius.x != 0 || suggestedRadius.y != 0)
+                        if (highestTcpPosition.x != 0 || highestTcpPosition.y != 0)
                         {
                             double joinRad = Math.Asin(radius / topLength_);
                             indent_ = radius * radius / topLength_;

@@ -110,9 +110,9 @@ namespace MechanismModeler
                 // value must not be null, because its Name is read.
                 m_link = value;
                 Nodes.Clear();
-                var name = new LinkNode(value.Name);
-                name.Name = name.Text;
-                Nodes.Add(name);
+                var linkNode = new LinkNode(value.Name);
+                linkNode.Name = linkNode.Text;
+                Nodes.Add(linkNode);
             }
         }
         internal Matrix4 Transform

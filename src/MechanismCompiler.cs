@@ -122,9 +122,9 @@ namespace MechanismModeler
 
     private Matrix4[] CompileJoints(MechanismModel mechanismModel, MechanismBuilder mechanismBuilder)
     {
-      int calibrationJointsCount = _jointNodeMain.Nodes.Count;
-      List<Matrix4> calibrationTransforms = new List<Matrix4>(calibrationJointsCount);
-      List<Joint> compiledJoints = new List<Joint>(calibrationJointsCount);
+      int jointCount = _jointNodeMain.Nodes.Count;
+      List<Matrix4> calibrationTransforms = new List<Matrix4>(jointCount);
+      List<Joint> compiledJoints = new List<Joint>(jointCount);
       List<FourBarJoint> fourBarJoints = new List<FourBarJoint>();
       foreach (JointNode jointNode in _jointNodeMain.Nodes)
       {
@@ -196,15 +196,14 @@ namespace MechanismModeler
     }
 
     /// <summary>
-    /// The cp1/cp2 and lp1/lp2 pairs are parent-to-crank, crank-to-child, parent-to-rocker and
-    /// rocker-to-child positions; the recorded four-bar joint is always active.
+    /// The recorded four-bar joint is always active.
     /// </summary>
-    private FourBarJoint AddFourBarJoint(String name, String childLink, String parentLink, Vector3 axis, Vector3 cp1, Vector3 cp2, String clink, Vector3 lp1, Vector3 lp2, String llink, Limits limits, MechanismBuilder builder)
+    private FourBarJoint AddFourBarJoint(String name, String childLink, String parentLink, Vector3 axis, Vector3 parentCrankPosition, Vector3 crankChildPosition, String crankLink, Vector3 parentRockerPosition, Vector3 rockerChildPosition, String rockerLink, Limits limits, MechanismBuilder builder)
     {
-      GraphicComponentCompiler.AddFourBarJoint(builder, name, parentLink, childLink, axis, cp1, cp2, clink, lp1, lp2, llink);
+      GraphicComponentCompiler.AddFourBarJoint(builder, name, parentLink, childLink, axis, parentCrankPosition, crankChildPosition, crankLink, parentRockerPosition, rockerChildPosition, rockerLink);
       return new FourBarJoint { 
-        Name=name, ChildLink=childLink, ParentLink=parentLink, CrankLink=clink, RockerLink=llink, IsActive=true,
-        ParentCrankPosition=cp1, CrankChildPosition=cp2, ParentRockerPosition=lp1, RockerChildPosition=lp2, Axis=axis, Limit=limits
+        Name=name, ChildLink=childLink, ParentLink=parentLink, CrankLink=crankLink, RockerLink=rockerLink, IsActive=true,
+        ParentCrankPosition=parentCrankPosition, CrankChildPosition=crankChildPosition, ParentRockerPosition=parentRockerPosition, RockerChildPosition=rockerChildPosition, Axis=axis, Limit=limits
       };
     }
 
