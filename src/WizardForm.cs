@@ -408,11 +408,11 @@ namespace MechanismModeler
                 // Both ends are collected here.
                 if (attach.AttachmentChild is Part)
                 {
-                    invalidParts.Add((Part)attach.AttachmentChild);
+                    invalidParts.Add(attach.AttachmentChild);
                 }
                 if (attach.AttachmentParent is Part)
                 {
-                    invalidParts.Add((Part)attach.AttachmentParent);
+                    invalidParts.Add(attach.AttachmentParent);
                 }
             }
 
@@ -671,7 +671,7 @@ namespace MechanismModeler
                     {
                         // The first Mechanism whose name equals the tool name is selected. An
                         // older component with the same name could be picked instead.
-                        if ((component is Mechanism) && ((((ProjectObject)component).Name == newTool.ToolName)))
+                        if (component is Mechanism && component.Name == newTool.ToolName)
                         {
                             ABB.Robotics.RobotStudio.Selection.SelectedObjects.Clear();
                             ABB.Robotics.RobotStudio.Selection.SelectedObjects.Add(component);
