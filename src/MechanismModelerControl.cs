@@ -444,11 +444,10 @@ namespace MechanismModeler
 
 					//create the copies.
 					List<GraphicComponent> mechParts;
-					GraphicComponent comp = mechLink as GraphicComponent;
-					if (comp != null && !(comp is GraphicComponentGroup && link.Components.Length > 1))
+					if (mechLink != null && !(mechLink is GraphicComponentGroup && link.Components.Length > 1))
 					{
 						mechParts = new List<GraphicComponent>(1);
-						mechParts.Add(comp);
+						mechParts.Add(mechLink);
 					}
 					else
 					{
@@ -1127,22 +1126,22 @@ namespace MechanismModeler
 				bool isHomePoseDefined = false;
                 foreach (ListViewItem item in listViewPoses.Items)
                 {
-                    var itemTag = (Pose)item.Tag;
-                    if (itemTag.SyncPose)
+                    var pose = (Pose)item.Tag;
+                    if (pose.SyncPose)
                     {
                         // A library-connected mechanism keeps its sync position. The row stays in
                         // the list but is not written back.
                         if (!MechanismConnectedToLib)
-                            _mechanism.SetSyncPosition(itemTag.JointValues);
+                            _mechanism.SetSyncPosition(pose.JointValues);
                     }
-                    else if (itemTag.HomePose)
+                    else if (pose.HomePose)
                     {
                         isHomePoseDefined = true;
-                        _mechanism.SetHomePosition(itemTag.JointValues);
+                        _mechanism.SetHomePosition(pose.JointValues);
                     }
                     else
                     {
-                        userDefinedJointPositions.Add(itemTag.Name, itemTag.JointValues);
+                        userDefinedJointPositions.Add(pose.Name, pose.JointValues);
                     }
                 }
 				// If no pose in the list is the home pose, the sync position is copied to the home
@@ -1425,17 +1424,17 @@ namespace MechanismModeler
 					nodeImage = imageListTreeView.Images[LinkNode.SpecificImageKey];
 					return MechanismModelerResource.LINK_NAME;
 				case 1:
-					nodeImage = imageListTreeView.Images["Joint"];
+					nodeImage = imageListTreeView.Images[JointNode.SpecificImageKey];
 					return MechanismModelerResource.JOINT_NAME;
 				case 2:
 					nodeImage = imageListTreeView.Images[FrameNode.SpecificImageKey];
 					return (SelectedMechanismType != MechanismType.Tool) ?
 						MechanismModelerResource.FRAME_NAME : MechanismModelerResource.TOOL_DATA;
 				case 3:
-					nodeImage = imageListTreeView.Images["Joint"];
+					nodeImage = imageListTreeView.Images[CalibrationNode.SpecificImageKey];
 					return MechanismModelerResource.CALIBRATION_NAME;
 				case 4:
-					nodeImage = imageListTreeView.Images["Joint"];
+					nodeImage = imageListTreeView.Images[DependencyNode.SpecificImageKey];
 					return MechanismModelerResource.DEPENDENCY_NAME;
 				default:
 					nodeImage = imageListTreeView.Images["NOK"];
@@ -1889,20 +1888,20 @@ namespace MechanismModeler
 				return;
 			}
 
-			List<int> activeToList = new List<int>(6);
+			List<int> activeJoints = new List<int>(6);
 			foreach (NumericUpDown upDown in _jointMappingUpDowns)
 			{
 				// Enabled up-downs form a prefix, as set by MechanismWasSet, so the first disabled
 				// one ends the list.
 				if (!upDown.Enabled)
 					break;
-				activeToList.Add((int)upDown.Value);
+				activeJoints.Add((int)upDown.Value);
 			}
 
 			Project.UndoContext.BeginUndoStep(MechanismModelerResource.UNDO_SET_JOINT_MAPPING);
 			try
 			{
-				_mechanism.SetActiveJoints(activeToList.ToArray());
+				_mechanism.SetActiveJoints(activeJoints.ToArray());
 			}
 			finally
 			{
@@ -2016,7 +2015,7 @@ namespace MechanismModeler
 		private bool ValidateJoints()
 		{
 			bool isOk = false;
-			int prismaticJointCount = 0;
+			int variableLimitJointCount = 0;
 			if (JointNodeMain.Nodes.Count > 0)
 			{
 				//if one joint is active then it is true.
@@ -2028,7 +2027,7 @@ namespace MechanismModeler
 					// Check if there is variable limit joint
 					var limits = jointNode.Limits;
 					if (limits?.LimitType == LimitType.Variable)
-						prismaticJointCount++;
+						variableLimitJointCount++;
 
 					//a joint may not have the base link as its child
 					if (jointNode.ChildLink != null && jointNode.ChildLink.BaseLink)
@@ -2041,7 +2040,7 @@ namespace MechanismModeler
 
 			// A single joint with variable limits is rejected. Zero, or two or more, pass this
 			// check.
-			if (prismaticJointCount == 1)
+			if (variableLimitJointCount == 1)
 				isOk = false;
 			MechanismModelerHelper.SetTreeNodeIcon(JointNodeMain, isOk);
 			return isOk;
@@ -2100,7 +2099,7 @@ namespace MechanismModeler
 
 		private bool ValidateCalibrations()
 		{
-			int calNodes = CalibrationNodeMain.Nodes.Count;
+			int calibrationCount = CalibrationNodeMain.Nodes.Count;
 			bool isOk;
 			switch (SelectedMechanismType)
 			{
@@ -2110,11 +2109,11 @@ namespace MechanismModeler
 				case MechanismType.Robot:
 					// A robot needs exactly one calibration. An external axis needs one per joint,
 					// and at least one.
-					isOk = (calNodes == 1); //should be exactly
+					isOk = (calibrationCount == 1); //should be exactly
 					break;
 				case MechanismType.ExternalAxis:
 					// Example: 3 joints need 3 calibrations. 0 joints with 0 calibrations fails.
-					isOk = (calNodes > 0 && calNodes == JointNodeMain.Nodes.Count);
+					isOk = (calibrationCount > 0 && calibrationCount == JointNodeMain.Nodes.Count);
 					break;
 			}
 			MechanismModelerHelper.SetTreeNodeIcon(CalibrationNodeMain, isOk);
