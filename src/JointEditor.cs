@@ -706,27 +706,27 @@ namespace MechanismModeler {
         void sliderExJogJoint_ValueChanged(object sender, EventArgs e)
         {
             LinkNode link = SelectedChildLink;
-            double mValue = sliderExJogJoint.Value;
+            double sliderValue = sliderExJogJoint.Value;
             // Each event reports the change since the previous one, not the absolute slider value,
             // so the child link is moved step by step. Example: values 0.1, 0.3, 0.2 give steps of
             // 0.1, 0.2 and -0.1.
-            double delta = mValue - _oldSliderValue;
-            _oldSliderValue = mValue;
+            double delta = sliderValue - _oldSliderValue;
+            _oldSliderValue = sliderValue;
             Vector3 axis;
             if (!TryGetAxisVector(out axis))
                 return;
 
-            Vector3? maybeZeroPoint=default(Vector3?) ;
-            Vector3? maybeZeroPlusDelta=default(Vector3?);
+            Vector3? rotationCenter=default(Vector3?) ;
+            Vector3? translation=default(Vector3?);
             // A rotational joint turns the components about the first axis point. A prismatic
             // joint moves them along the unit axis by the step, for example 0.05 * (0,0,1). A
             // four-bar joint is never jogged here.
             if (ModelerJointType == ModelerJointType.Rotational)
-                maybeZeroPoint = this.FromRefCoord(positionControlFirstPoint.Value);
+                rotationCenter = this.FromRefCoord(positionControlFirstPoint.Value);
             else if (ModelerJointType == ModelerJointType.FourBar)
                 return;
             else
-                maybeZeroPlusDelta = delta * axis;
+                translation = delta * axis;
 
             // The returned matrix is changed and then assigned back, so each component's global
             // transform takes the step on top of its current pose.
@@ -734,10 +734,10 @@ namespace MechanismModeler {
             {
                 Matrix4 m = comp.Transform.GlobalMatrix;
 
-                if (maybeZeroPoint.HasValue)
-                    m.Rotate(maybeZeroPoint.Value, axis, delta);
+                if (rotationCenter.HasValue)
+                    m.Rotate(rotationCenter.Value, axis, delta);
                 else
-                    m.Translate(maybeZeroPlusDelta.Value);
+                    m.Translate(translation.Value);
                 comp.Transform.GlobalMatrix = m;
             }
         }

@@ -28,8 +28,6 @@ namespace MechanismModeler
     {
       InitializeComponent();
 
-      ComponentResourceManager resources = new ComponentResourceManager(typeof(PoseEditor));
-
       m_mechanism = mechanism;
 
       // The reset button returns to these values. Setting Pose replaces them with the pose's own
@@ -54,7 +52,7 @@ namespace MechanismModeler
       int y = TOP;
 
       // One slider is stacked per joint, each placed below the last. Sliders are added in joint
-      // order, and NumericBoxJointValues reads and writes them in that same order.
+      // order, and SliderJointValues reads and writes them in that same order.
       for (int i = 0; i < numberOfJoints; ++i)
       {
         SliderEx sliderExJointValue = new SliderEx();
@@ -81,13 +79,13 @@ namespace MechanismModeler
 
         // Each SliderEx control notifies a client of a new joint value
         // by means of ValueChanged event.
-        sliderExJointValue.ValueChanged += new EventHandler(numericTextBoxJoint_ValueChanged);
+        sliderExJointValue.ValueChanged += new EventHandler(sliderExJointValue_ValueChanged);
 
         y = y + sliderExJointValue.Height;
       }
 
       // This also moves the mechanism once to the values it already has.
-      NumericBoxJointValues = m_originalMechanismJointValues;
+      SliderJointValues = m_originalMechanismJointValues;
 
       // A null homePoseSet disables the checkbox and leaves it unchecked. Checking it here fires
       // CheckedChanged, which replaces the name with the home pose text.
@@ -115,7 +113,7 @@ namespace MechanismModeler
           m_pose.Name = localizedPoseName;
         }
 
-        m_pose.JointValues = NumericBoxJointValues;
+        m_pose.JointValues = SliderJointValues;
         m_pose.HomePose = checkBoxHomePosition.Checked;
 
         return m_pose;
@@ -129,7 +127,7 @@ namespace MechanismModeler
 
         // The edited pose's values become the reset target, and the mechanism moves to them.
         m_originalMechanismJointValues = m_pose.JointValues;
-        NumericBoxJointValues = m_originalMechanismJointValues;
+        SliderJointValues = m_originalMechanismJointValues;
 
         checkBoxHomePosition.Checked = m_pose.HomePose;
         // A sync pose keeps its name and home flag fixed.
@@ -157,7 +155,7 @@ namespace MechanismModeler
     /// <summary>
     /// Gets or sets those mechanism joint values that are set by user
     /// </summary>
-    private double[] NumericBoxJointValues
+    private double[] SliderJointValues
     {
       get
       {
@@ -271,7 +269,7 @@ namespace MechanismModeler
     /// </summary>
     private void buttonResetJoints_Click(object sender, EventArgs e)
     {
-      NumericBoxJointValues = m_originalMechanismJointValues;
+      SliderJointValues = m_originalMechanismJointValues;
     }
 
     /// <summary>
@@ -310,9 +308,9 @@ namespace MechanismModeler
     /// <summary>
     /// Moves the mechanism to a new position once user modified joint value.
     /// </summary>
-    private void numericTextBoxJoint_ValueChanged(object sender, EventArgs e)
+    private void sliderExJointValue_ValueChanged(object sender, EventArgs e)
     {
-      // Tag is set while NumericBoxJointValues fills the sliders.
+      // Tag is set while SliderJointValues fills the sliders.
       if (groupBox1.Tag != null) return;
 
       MoveMechanismToPose();
@@ -322,7 +320,7 @@ namespace MechanismModeler
 
     private void MoveMechanismToPose()
     {
-      MechanismModelerHelper.SetMechanismJointValues(m_mechanism, this.NumericBoxJointValues);
+      MechanismModelerHelper.SetMechanismJointValues(m_mechanism, this.SliderJointValues);
     }
 
     private static string[] MakeDefaultJointNames(int numberOfJoints)
